@@ -1,0 +1,60 @@
+// Stand-in of Unity's UI: events, Text, Button, InputField, EventSystem (state only, nothing is drawn).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	public class UnityEvent
+	{
+		List<UnityAction> m_Listeners = new List<UnityAction>();
+		public void AddListener(UnityAction call) { m_Listeners.Add(call); }
+		public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
+		public void RemoveAllListeners() { m_Listeners.Clear(); }
+		public void Invoke() { foreach (UnityAction a in new List<UnityAction>(m_Listeners)) a(); }
+	}
+}
+
+namespace UnityEngine.EventSystems
+{
+	public class EventSystem : MonoBehaviour { }
+}
+
+namespace UnityEngine.UI
+{
+	public class Graphic : Behaviour
+	{
+		public Color color = Color.white;
+	}
+
+	public class Text : Graphic
+	{
+		public string text = "";
+		public int fontSize = 14;
+		public TextAnchor alignment;
+		public float lineSpacing = 1f;
+		public Font font;
+		public FontStyle fontStyle;
+	}
+
+	public class Image : Graphic
+	{
+		public Sprite sprite;
+	}
+
+	public class Button : Behaviour
+	{
+		public class ButtonClickedEvent : Events.UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+		public bool interactable = true;
+		internal override void OnCloned(Component original) { onClick = new ButtonClickedEvent(); }
+	}
+
+	// Text typed by the player's "type" command.
+	public class InputField : Behaviour
+	{
+		public string text = "";
+		public int characterLimit;
+	}
+}
