@@ -1,0 +1,67 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+/**
+ * ユーザー登録 (サーバーからユーザーIDをもらう) と, バックアップのIDとパスワードの保存.
+ */
+public class CreateUserService
+{
+	private const string KEY_USER_ID		= "BgsUserId";
+	private const string KEY_UID_AND_PASS	= "BgsUidAndPassword";
+
+	/**
+	 * 保存してあるユーザーID. 未登録なら空文字.
+	 */
+	public static string ReadUserId() { return PlayerPrefs.GetString( KEY_USER_ID, string.Empty ); }
+
+	/**
+	 * ユーザー登録を始める. 終わったら成功ならID, 失敗ならエラーを渡して呼ぶ.
+	 */
+	public void StartCreateUserBgs( MonoBehaviour i_Behaviour, Action<string> i_OnSuccess, Action<string> i_OnError ) {
+		i_Behaviour.StartCoroutine( prvCreateUser( i_OnSuccess, i_OnError ) );
+	}
+
+	private IEnumerator prvCreateUser( Action<string> i_OnSuccess, Action<string> i_OnError ) {
+		TextAsset	server	= (TextAsset)Resources.Load( "settings/server" );
+		WWW			www		= new WWW( server.text.Trim() + "user/new", new WWWForm() );
+		while ( !www.isDone ) {
+			yield return null;
+		}
+		string	userId	= www.text.Trim();
+		if ( ( null != www.error ) || ( string.Empty == userId ) ) {
+			i_OnError( www.error );
+		} else {
+			PlayerPrefs.SetString( KEY_USER_ID, userId );
+			PlayerPrefs.Save();
+			i_OnSuccess( userId );
+		}
+		www.Dispose();
+	}
+
+	/**
+	 * 最後にバックアップしたときのIDとパスワード. 無ければ null.
+	 */
+	public static StructBgsUidAndPassword getBgsUidAndPassword() {
+		string[]	parts	= PlayerPrefs.GetString( KEY_UID_AND_PASS, string.Empty ).Split( ' ' );
+		if ( 6 != parts.Length ) {
+			return	null;
+		}
+		StructBgsUidAndPassword	uidAndPw	= new StructBgsUidAndPassword();
+		uidAndPw.id1	= parts[0];
+		uidAndPw.id2	= parts[1];
+		uidAndPw.id3	= parts[2];
+		uidAndPw.pass1	= parts[3];
+		uidAndPw.pass2	= parts[4];
+		uidAndPw.pass3	= parts[5];
+		return	uidAndPw;
+	}
+
+	/**
+	 * バックアップでもらったIDとパスワードを保存する (BgsSaveController から).
+	 */
+	public static void saveBgsUidAndPassword( StructBgsUidAndPassword i_UidAndPw ) {
+		PlayerPrefs.SetString( KEY_UID_AND_PASS, string.Join( " ", i_UidAndPw.id1, i_UidAndPw.id2, i_UidAndPw.id3, i_UidAndPw.pass1, i_UidAndPw.pass2, i_UidAndPw.pass3 ) );
+		PlayerPrefs.Save();
+	}
+}
