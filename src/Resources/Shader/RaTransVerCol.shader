@@ -1,0 +1,1 @@
+// Placeholder: the engine stand-in makes a Shader from any .shader file.
