@@ -1,0 +1,139 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Game state: the four counters, the passing of time (secUpDate), the key-species unlock, the shop table.
+public class StateTests
+{
+	static GameData NewGame()
+	{
+		typeof(GameData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		return GameData.getInstance();
+	}
+
+	static GameDataNameko Slot(GameData gd, int i) { return (GameDataNameko)gd.namekoItems[i]; }
+
+	[Fact]
+	public void PayingAndSpendingAcrossTheFourCounters()
+	{
+		GameData gd = NewGame();
+		gd.addMoneySeason(new int[] { 100, 50, 0, 0 });
+		gd.addMoneySeason_(5, 4, 0);		// species 5 unlocks item 5, season 1: 20 into counter 1
+		gd.addMoneySeason_(5, 4, 1);		// the special effect pays ten times
+		Assert.Equal(new int[] { 100, 270, 0, 0 }, gd.moneySeason_);
+
+		int[] price = { 100, 270, 0, 0 };
+		Assert.True(gd.hasMoneySeason(price));
+		gd.subMoneySeason(price);
+		Assert.Equal(new int[] { 0, 0, 0, 0 }, gd.moneySeason_);
+		Assert.False(gd.hasMoneySeason(new int[] { 0, 0, 0, 1 }));
+	}
+
+	[Fact]
+	public void FoodSproutsMushroomsOfTheDevicesUntilItEnds()
+	{
+		GameData gd = NewGame();
+		gd.humiType = 44; gd.heatType = 84; gd.lightType = 124;	// offset 4 everywhere: species 5
+		gd.setFeedType(3);											// 180 s a mushroom, no rare ones
+		gd.bornDate = DateTime.Now.AddSeconds(-1000);
+		gd.goneDate = DateTime.Now.AddSeconds(-600);				// 400 s of food: two sprouts
+		gd.secUpDate(null);
+		Assert.Equal(0, gd.feedType);
+		Assert.Equal(5, Slot(gd, 0).type);
+		Assert.Equal(0, Slot(gd, 0).mode);
+		Assert.Equal(5, Slot(gd, 1).type);
+		Assert.Equal(0, Slot(gd, 2).type);
+
+		gd = NewGame();
+		gd.DebugRareRateUp();
+		gd.season = 2;
+		gd.setFeedType(1);
+		gd.bornDate = DateTime.Now.AddSeconds(-31);
+		gd.secUpDate(null);
+		Assert.Equal(1, gd.feedType);
+		Assert.InRange(Slot(gd, 0).type, 40, 41);					// the season's rare pair
+		Assert.Equal(1, Slot(gd, 0).effect);
+		Assert.Equal(0, Slot(gd, 1).type);
+	}
+
+	[Fact]
+	public void DrinkAndLifeSupportRunDown()
+	{
+		GameData gd = NewGame();
+		gd.drugType = 161; gd.setDrugTime(60);
+		gd.keepType = 162; gd.setKeepTime(720);
+		gd.gameDate = DateTime.Now.AddMinutes(-90);
+		gd.secUpDate(null);
+		Assert.Equal(0, gd.drugType);
+		Assert.Equal(0, gd.drugTime);
+		Assert.Equal(162, gd.keepType);
+		Assert.InRange(gd.keepTime, 629, 631);
+	}
+
+	[Fact]
+	public void UnharvestedMushroomsWitherUnlessLifeSupportRuns()
+	{
+		GameData gd = NewGame();
+		GameObject particle = new GameObject("effect_nameko_0");
+		ArrayList effects = new ArrayList { particle };
+		Slot(gd, 0).type = 5; Slot(gd, 0).mode = 1; Slot(gd, 0).effect = 1;
+		Slot(gd, 0).deadDate = DateTime.Now.AddMinutes(-1);
+		gd.setKeepTime(60);
+		gd.secUpDate(effects);
+		Assert.Equal(5, Slot(gd, 0).type);
+
+		gd.setKeepTime(0);
+		gd.secUpDate(effects);
+		Assert.Equal(0, Slot(gd, 0).type);
+		Assert.Equal(3, Slot(gd, 0).mode);
+		Assert.False(particle.activeSelf);
+	}
+
+	[Fact]
+	public void MoldRisesDailyWithoutDrinkAndADrinkClearsIt()
+	{
+		GameData gd = NewGame();
+		gd.moldDate = DateTime.Now.AddDays(-2.5);
+		gd.secUpDate(null);
+		Assert.Equal(2, gd.moldStep);
+		gd.moldDate = DateTime.Now.AddDays(-10);
+		gd.secUpDate(null);
+		Assert.Equal(3, gd.moldStep);
+
+		gd.setDrugTime(60);
+		gd.secUpDate(null);
+		Assert.Equal(0, gd.moldStep);
+	}
+
+	[Fact]
+	public void KeySpeciesUnlocksTheNextDevicesAsTheShopNamesThem()
+	{
+		GameData gd = NewGame();
+		Assert.True(gd.isKeyNameko(5));
+		Assert.False(gd.isKeyNameko(36));
+		int grade = gd.getKeyNamekoGrade(5);
+		Assert.Equal(45, 41 + grade);						// humidifier 45: season 1, grade 1
+		Assert.Equal(5, gd.getKeyNamekoNo(1, 45 - 40));		// the shop asks for species 5
+		Assert.Equal(2, gd.getItemFlagAtIndex(40));			// the first device of each kind is owned
+		Assert.Equal(0, gd.getItemFlagAtIndex(45));
+	}
+
+	[Fact]
+	public void TableIndexRangesAsTheShopReadsThem()
+	{
+		GameDataTable.tagItemData_[] table = GameDataTable.itemTable_;
+		int wallpapers = table.Length - 4 - 126;
+		Assert.Equal(76, wallpapers);
+		Assert.Equal(170, table[40 - 40 + 170].itemIndex);	// wallpaper 41 continues at 170
+		Assert.Equal(table.Length - 1, table[wallpapers - 1 - 40 + 170].itemIndex);
+		for(int i = 0; i < table.Length; i++)
+		{
+			Assert.Equal(i, table[i].itemIndex);
+		}
+		Assert.Equal(table.Length, NewGame().itemFlag.Length);
+		Assert.Equal(new int[] { 0, 200, 0, 0 }, table[45].price);	// (grade 1 + 1) * 50 * (season 1 + 1), counter 1
+		Assert.Equal(new int[] { 30, 0, 0, 0 }, table[160].price);
+	}
+}
