@@ -11,7 +11,6 @@ using System.Collections.Generic;
 public class GameDataNameko
 {
 	static readonly string[] MOTION_NAMES = { "生える", "アイドル", "収穫" };
-	static ArrayList s_MotionItems;			// layout_mode00 のモーション（一度だけ読む）
 
 	// セーブされる
 	public int index;						// 枠番号 0-26
@@ -50,7 +49,7 @@ public class GameDataNameko
 	}
 
 	/// <summary>
-	/// Takes the slot's node from nodeObjectArray and fresh copies of the three motions.
+	/// Takes the slot's node from nodeObjectArray and reads its own three motions from layout_mode00.
 	/// </summary>
 	public void setGameObjectIntoSelf()
 	{
@@ -59,17 +58,12 @@ public class GameDataNameko
 		size = node.size;
 		rectAngle = node.rectangle;
 
-		if(s_MotionItems == null)
-		{
-			ReadProcessXml xml = new ReadProcessXml();
-			xml.readMotionModel(xml.parseXml("layout/layout_mode00"));
-			s_MotionItems = xml.motionItems;
-		}
-		SceneWorkUtil sceneWork = new SceneWorkUtil();
+		ReadProcessXml xml = new ReadProcessXml();
+		xml.readMotionModel(xml.parseXml("layout/layout_mode00"));
 		namekoMotionItems = new ArrayList();
 		foreach(string name in MOTION_NAMES)
 		{
-			namekoMotionItems.Add(sceneWork.searchAndCloneMotionItems(s_MotionItems, name));
+			namekoMotionItems.Add(new SceneWorkUtil().searchMotionItems(xml.motionItems, name));
 		}
 	}
 

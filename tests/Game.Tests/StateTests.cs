@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -135,5 +136,42 @@ public class StateTests
 		Assert.Equal(table.Length, NewGame().itemFlag.Length);
 		Assert.Equal(new int[] { 0, 200, 0, 0 }, table[45].price);	// (grade 1 + 1) * 50 * (season 1 + 1), counter 1
 		Assert.Equal(new int[] { 30, 0, 0, 0 }, table[160].price);
+	}
+
+	[Fact]
+	public void SlotMotionsMoveTheSlotsOwnObjectUntilItDies()
+	{
+		string folder = Resources.folder;
+		string dir = Path.Combine(Path.GetTempPath(), "state-test");
+		Directory.CreateDirectory(Path.Combine(dir, "layout"));
+		string motion = "<motion name='{0}' max='10'><joint bind='本体'><curve id='1'>"
+			+ "<key frame='0' value='0'/><key frame='10' value='2'/></curve></joint></motion>";
+		File.WriteAllText(Path.Combine(dir, "layout", "layout_mode00.xml"), "<layout>"
+			+ string.Format(motion, "生える") + string.Format(motion, "アイドル") + string.Format(motion, "収穫") + "</layout>");
+		Engine.Reset();
+		Resources.folder = dir;
+		try {
+			GameDataNameko slot = Slot(NewGame(), 0);
+			NodeObject node = new NodeObject();
+			node.objectName = GameDataNameko.getBindGameObjectName(0);
+			node.self = new GameObject(node.objectName);
+			slot.nodeObjectArray = new ArrayList { node };
+			slot.setGameObjectIntoSelf();
+			slot.bindGameObject();
+			slot.namekoGrow();
+			MotionValue grow = slot.getMotionValueWithName("生える");
+			Assert.True(grow.movedFlg);
+			Assert.False(slot.getMotionValueWithName("アイドル").movedFlg);
+			grow.framePosition = 10;
+			grow.moveMotions[0].setMotion();
+			Assert.Equal(2f, node.self.transform.localScale.x);
+
+			slot.dead(null);
+			Assert.False(grow.movedFlg);
+			Assert.Equal(3, slot.mode);
+		} finally {
+			Resources.folder = folder;
+			Engine.Reset();
+		}
 	}
 }
