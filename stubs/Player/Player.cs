@@ -17,7 +17,7 @@ public class GamePlayer
 		{ "Scene_mode03S", new[] { "Camera", "Scene_mode_base", "MotionTimer", "Scene_mode03_MouseClick", "Scene_mode03", "seqToTutorial", "BgsSaveController", "BgsLoadController" } },
 	};
 	public const float FrameTime = 1f / 60f;
-	public static readonly Vector3 CameraPosition = new Vector3(0, 0, -100);
+	public static readonly Vector3 CameraPosition = new Vector3(0, 0, -1000);
 
 	public bool Failed { get; private set; }
 	public bool RealTime = true;
