@@ -4,7 +4,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// Downloads from the server stand-in: the info record and the user id.
+// Downloads from the server stand-in: the version list, the info record and the user id.
 public class DownloadTests
 {
 	static string Fresh(string name)
@@ -35,6 +35,45 @@ public class DownloadTests
 		loader.startLoadInfo();
 		RunUntil(loader.isLoded);
 		return loader;
+	}
+
+	static AssetBundleLoaderVersionInfo LoadVersionList(out AssetBundleLoader_Base.ENUM_LOAD_STATE state)
+	{
+		AssetBundleLoaderVersionInfo loader = new AssetBundleLoaderVersionInfo();
+		loader.Initialize("versions.json");
+		loader.LoadStart();
+		state = loader.Update();
+		for (int i = 0; i < 1000 && state == AssetBundleLoader_Base.ENUM_LOAD_STATE.ENUM_LS_NONE; i++) {
+			Thread.Sleep(10);
+			state = loader.Update();
+		}
+		return loader;
+	}
+
+	[Fact]
+	public void VersionListReadsLocalAndServerListsLargestBundleFirst()
+	{
+		new GamePlayer(Fresh("player"));
+		File.WriteAllText(GameData.stfGetAssetBundleLocalStoragePath(true) + "versions.json", "{\"m_dicInfo\": {\"title.unity3d\": \"0,252\"}}");
+		AssetBundleLoader_Base.ENUM_LOAD_STATE state;
+		using (StartServer()) {
+			AssetBundleLoaderVersionInfo loader = LoadVersionList(out state);
+			Assert.Equal(AssetBundleLoader_Base.ENUM_LOAD_STATE.ENUM_LS_END, state);
+			Assert.Equal("0,252", loader.GetLocalVersionInfo().m_dicInfo["title.unity3d"]);
+			Assert.Equal(2, loader.GetServerVerInfoKeyLength());
+			Assert.Equal("nameko.unity3d", loader.GetServerVerInfoKey(0));
+			Assert.Equal("title.unity3d", loader.GetServerVerInfoKey(1));
+		}
+	}
+
+	[Fact]
+	public void VersionListWithoutServerIsAnErrorAndWithoutLocalListHasNone()
+	{
+		new GamePlayer(Fresh("player"));
+		AssetBundleLoader_Base.ENUM_LOAD_STATE state;
+		AssetBundleLoaderVersionInfo loader = LoadVersionList(out state);
+		Assert.Equal(AssetBundleLoader_Base.ENUM_LOAD_STATE.ENUM_LS_ERROR, state);
+		Assert.Null(loader.GetLocalVersionInfo());
 	}
 
 	[Fact]
