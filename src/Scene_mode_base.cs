@@ -107,6 +107,15 @@ public class Scene_mode_base : MonoBehaviour
 	/// The back key answers "yes" for this type instead of the usual cancel.
 	/// </summary>
 	public const int DIALOG_TYPE_YESNO_ANDOROID_BACKKEY_YES = 4;
+	// What seqFadeIn and seqFadeOut return when the fade is done.
+	public const int SEQ_FADE_STATE_END = 3;
+	// Dialog size 4: the progress window "・プログレス".
+	public const int DIALOG4P_YESNO_PROGRESS = 4;
+	// Dialog sizes by use; yes-no uses size 2 ("・大") as every other yes-no dialog does.
+	public enum Select_num
+	{
+		YESNO = 2,
+	}
 	
 	void Awake() {
 		// Unloads assets and collects garbage before the dialog layout is built.
