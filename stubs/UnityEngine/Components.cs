@@ -179,7 +179,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		// The nearest active collider within the distance. A hit on a UI Button invokes its onClick.
+		// The nearest active collider within the distance.
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance)
 		{
 			hit = new RaycastHit();
@@ -193,10 +193,7 @@ namespace UnityEngine
 					if (t >= 0f && t <= distance && t < best) { best = t; hit.collider = col; hit.distance = t; hit.point = ray.GetPoint(t); }
 				}
 			}
-			if (hit.collider == null) return false;
-			UI.Button button = hit.collider.gameObject.GetComponent<UI.Button>();
-			if (button != null && button.interactable) button.onClick.Invoke();
-			return true;
+			return hit.collider != null;
 		}
 		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity); }
 	}

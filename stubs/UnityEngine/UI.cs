@@ -18,7 +18,17 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-	public class EventSystem : MonoBehaviour { }
+	// A touch on a UI Button's collider invokes its onClick.
+	public class EventSystem : MonoBehaviour
+	{
+		void Update()
+		{
+			RaycastHit hit;
+			if (!Input.GetMouseButtonDown(0) || Camera.main == null || !Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit)) return;
+			UI.Button button = hit.collider.gameObject.GetComponent<UI.Button>();
+			if (button != null && button.interactable) button.onClick.Invoke();
+		}
+	}
 }
 
 namespace UnityEngine.UI
