@@ -62,4 +62,58 @@ public class LayoutTests
 			Engine.Reset();
 		}
 	}
+
+	const string Nested = @"<layout>
+  <model name='レイアウト'>
+    <part type='root' name='root' translation='0,0,0' rectangle='0,0,640,960'/>
+    <part type='node' name='※はい' parent='root' translation='100,-200,-30' rectangle='0,0,0,0'/>
+  </model>
+  <model name='・はい'>
+    <path>yes.png</path>
+    <part type='root' name='root' translation='0,0,0' rectangle='0,0,0,0'/>
+    <part type='cell' name='有効' parent='root' translation='10,5,-1' rectangle='-32,-16,64,32'/>
+  </model>
+  <motion name='登場' max='10'>
+    <joint bind='※はい'><curve id='1'><key frame='0' value='0'/><key frame='10' value='2'/></curve></joint>
+  </motion>
+</layout>";
+
+	// A node "※X" carries model "・X"; translations are relative to the parent part.
+	[Fact]
+	public void NestedModelFollowsItsNodeAndMotionPlaysToTheEnd()
+	{
+		string folder = Resources.folder;
+		string dir = Path.Combine(Path.GetTempPath(), "layout-test");
+		Directory.CreateDirectory(Path.Combine(dir, "layout"));
+		File.WriteAllText(Path.Combine(dir, "layout", "layout_nested.xml"), Nested);
+		Engine.Reset();
+		Resources.folder = dir;
+		try {
+			new GameObject("Main Camera").AddComponent<MotionTimer>().init();
+			SceneWorkUtil sceneWork = new SceneWorkUtil();
+			ReadProcessXml reader = new ReadProcessXml();
+			Hashtable table = new Hashtable();
+			reader.splitLayoutModel("common/", table, reader.parseXml("layout/layout_nested"));
+			sceneWork.createGameObjectAuto(table, "レイアウト", true);
+			sceneWork.appliesHierarchy(sceneWork.nodeObjectArray);
+			Assert.Equal("root:・はい", GameObject.Find("・はい:有効").transform.parent.name);
+			Assert.Equal(new Vector3(110, -195, -31), GameObject.Find("・はい:有効").transform.position);
+
+			sceneWork.createMotionControl((MotionModel)reader.motionItems[0], sceneWork.nodeObjectArray);
+			MotionPlayer player = new MotionPlayer();
+			player.Initialize(sceneWork, reader.motionItems);
+			player.Add(0, "登場");
+			player.Play(0);
+			for (int i = 0; i < 12 && player.IsPlaying(0); i++) {
+				Engine.Frame(1f / 30f);
+				player.Update();
+			}
+			Assert.False(player.IsPlaying(0));
+			Assert.Equal(2f, GameObject.Find("※はい").transform.localScale.x, 3);
+			Assert.Equal(120f, GameObject.Find("・はい:有効").transform.position.x, 3);
+		} finally {
+			Resources.folder = folder;
+			Engine.Reset();
+		}
+	}
 }
