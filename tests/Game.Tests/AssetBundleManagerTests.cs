@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// The title's bundle load against the server stand-in.
+public class AssetBundleManagerTests
+{
+	static readonly string Data = Path.Combine(Path.GetTempPath(), "bundle-test");
+	static readonly string Store = Path.Combine(Path.GetTempPath(), "bundle-test-store");
+	static string Local(string file) { return GameData.stfGetAssetBundleLocalStoragePath(true) + file; }
+
+	static IDisposable StartServer()
+	{
+		return GameServerHost.Start(Resources.Load<TextAsset>("settings/server").text.Trim(), Store);
+	}
+
+	// A fresh manager on a player over the kept data folder; runs frames until it ends or waits.
+	static AssetBundleManager Load()
+	{
+		new GamePlayer(Data);
+		GameData.getInstance().assetBundleList.Clear();
+		AssetBundleManager manager = new GameObject("Main Camera").AddComponent<AssetBundleManager>();
+		manager.LoadStart();
+		Run(manager);
+		return manager;
+	}
+
+	static void Run(AssetBundleManager m)
+	{
+		for (int i = 0; i < 1000 && !m.IsEnd() && !m.IsWaitRetry() && !m.IsStorageError(); i++) {
+			Engine.Frame(1f / 60f);
+			Thread.Sleep(5);
+		}
+	}
+
+	static void Clean()
+	{
+		if (Directory.Exists(Data)) Directory.Delete(Data, true);
+	}
+
+	[Fact]
+	public void FirstLoadDownloadsAllThenLocalThenOnlyTheChangedBundle()
+	{
+		Clean();
+		using (StartServer()) {
+			AssetBundleManager m = Load();
+			Assert.True(m.IsEnd() && m.IsLoadServer());
+			Assert.Equal(2, GameData.getInstance().assetBundleList.Count);
+			Assert.True(File.Exists(Local("title.unity3d")) && File.Exists(Local("nameko.unity3d")));
+			Assert.NotNull(CreateGameObject.GetCacheTexture("nameko/funghi"));
+
+			m = Load();
+			Assert.True(m.IsEnd());
+			Assert.False(m.IsLoadServer());
+			Assert.Equal(2, GameData.getInstance().assetBundleList.Count);
+
+			File.WriteAllText(Local("versions.json"), File.ReadAllText(Local("versions.json")).Replace("1,252", "0,252"));
+			DateTime old = new DateTime(2020, 1, 1);
+			File.SetLastWriteTime(Local("title.unity3d"), old);
+			File.SetLastWriteTime(Local("nameko.unity3d"), old);
+			m = Load();
+			Assert.True(m.IsEnd() && m.IsLoadServer());
+			Assert.NotEqual(old, File.GetLastWriteTime(Local("title.unity3d")));
+			Assert.Equal(old, File.GetLastWriteTime(Local("nameko.unity3d")));
+		}
+	}
+
+	[Fact]
+	public void ServerDownWaitsForRetryWhichThenSucceeds()
+	{
+		Clean();
+		AssetBundleManager m = Load();
+		Assert.True(m.IsWaitRetry() && m.IsLoadServer());
+		using (StartServer()) {
+			m.StartRetry();
+			Run(m);
+			Assert.True(m.IsEnd());
+			Assert.Equal(2, GameData.getInstance().assetBundleList.Count);
+		}
+	}
+
+	[Fact]
+	public void UnwritableStorageIsAStorageError()
+	{
+		Clean();
+		new GamePlayer(Data);
+		Directory.CreateDirectory(Local("nameko.unity3d"));
+		using (StartServer()) {
+			Assert.True(Load().IsStorageError());
+		}
+	}
+}
