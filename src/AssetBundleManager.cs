@@ -10,7 +10,7 @@ using LitJson;
  */
 public class AssetBundleManager : MonoBehaviour
 {
-	public const string VERSION_INFO_FILE_NAME	= "versions.json";
+	private const string VERSION_INFO_FILE_NAME	= "versions.json";
 
 	private enum STATE
 	{
