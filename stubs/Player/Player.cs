@@ -39,6 +39,7 @@ public class GamePlayer
 
 	static Type FindType(string name)
 	{
+		System.Reflection.Assembly.Load("Game");
 		foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			foreach (Type t in a.GetTypes())
 				if (t.Name == name && typeof(Component).IsAssignableFrom(t)) return t;
