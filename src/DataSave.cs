@@ -1088,6 +1088,19 @@ public class DataSave
 		m_bornFlg = gameData.bornFlag;					// ゲーム内での各種フィルムフラグ
 		m_itemFlg = gameData.itemFlag;					// ゲーム内での各種フィルムフラグ
 		m_cropFlg = gameData.cropFlag;					// ゲーム内での各種フィルムフラグ
+		// The rest of what createSave writes, so a save after a restore keeps the restored values.
+		m_season = gameData.season;
+		m_moneySeason = gameData.moneySeason_;
+		m_growStepSeason = gameData.growStepSeason;
+		m_keepType = gameData.keepType;
+		m_keeyTime = gameData.keepTime;
+		m_isBgsRestored = gameData.isBgsRestored;
+		m_LastServerBackUp = gameData.lastServerBackUp;
+		m_bgsDistgameDate = gameData.bgsDistgameDate;
+		m_bgsDistfeedDate = gameData.bgsDistfeedDate;
+		m_bgsDistgoneDate = gameData.bgsDistgoneDate;
+		m_bgsDistbornDate = gameData.bgsDistbornDate;
+		m_bgsDistmoldDate = gameData.bgsDistmoldDate;
 	}
 
 	/// <summary>
