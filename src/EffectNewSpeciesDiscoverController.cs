@@ -14,7 +14,7 @@ public class EffectNewSpeciesDiscoverController
 	private const float START_X = 640.0f;
 	// モード帯の中心からの距離
 	private const float OFFSET_Y = 100.0f;
-	private const float POS_Z = -10.0f;
+	private const float POS_Z = -20.0f;
 	private const float SLIDE_TIME = 0.3f;
 
 	private GameObject m_Banner;
