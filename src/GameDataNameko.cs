@@ -97,7 +97,12 @@ public class GameDataNameko
 		return prvMotion(name).m_ValueArray[0];
 	}
 
-	public void namekoGrow() { new SceneWorkUtil().setMotionTimer(prvMotion("生える")); }
+	// A harvest flew the slot's object off, so it grows back at its layout place.
+	public void namekoGrow()
+	{
+		ArrayUtil.getNodeObject(nodeObjectArray, getBindGameObjectName(index)).setTranslationGameObject();
+		new SceneWorkUtil().setMotionTimer(prvMotion("生える"));
+	}
 	public void namekoIdol() { new SceneWorkUtil().setMotionTimer(prvMotion("アイドル")); }
 	public void namekoHarvest() { new SceneWorkUtil().setMotionTimer(prvMotion("収穫")); }
 	public void removeGrowMotion() { new SceneWorkUtil().removeMotionTimer(prvMotion("生える")); }

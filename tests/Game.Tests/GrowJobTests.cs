@@ -74,6 +74,11 @@ public class GrowJobTests
 		Assert.Equal(0, Slot(4).type);
 		Assert.True(Money() > 0);
 		Assert.Equal(1, m_Data.cropFlagAtINdex(3));
+		// the next mushroom of the slot grows at the slot, not where the harvest flew
+		Slot(4).type = 3;
+		Slot(4).mode = 0;
+		m_Player.Wait(1.5f);
+		Assert.Equal(-200f, Slot(4).self.transform.position.y);
 		int money = Money();
 		Assert.True(m_Player.Drag("※なめこ_06", "※なめこ_07"));
 		m_Player.Wait(3.5f);
