@@ -155,6 +155,7 @@ public class StateTests
 			NodeObject node = new NodeObject();
 			node.objectName = GameDataNameko.getBindGameObjectName(0);
 			node.self = new GameObject(node.objectName);
+			node.translation = new float[] { 0, 0, 0 };
 			slot.nodeObjectArray = new ArrayList { node };
 			slot.setGameObjectIntoSelf();
 			slot.bindGameObject();
