@@ -6,8 +6,11 @@ using UnityEngine;
 using Xunit;
 
 // The jobs of the growing screen, played through the player in real time (the fades wait on the clock).
-public class GrowJobTests
+public class GrowJobTests : IDisposable
 {
+	// no game code threw during the job
+	public void Dispose() { Assert.Empty(Engine.Errors); }
+
 	List<string> m_Lines = new List<string>();
 	GamePlayer m_Player;
 	GameData m_Data;
