@@ -225,6 +225,7 @@ public class GamePlayer
 			case "--lang": lang = args[++i]; break;
 			case "--debug": debug = true; break;
 			case "--log": UnityEngine.Debug.logEnabled = true; break;
+			case "--silent": AdMobActivity.silentSwitch = 1; break;
 			case "--screen":
 				string[] wh = args[++i].Split('x');
 				width = int.Parse(wh[0]);
