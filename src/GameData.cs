@@ -247,12 +247,10 @@ public class GameData
 		return season * 4 + indexInType % 4;
 	}
 
-	// ゲームデータ保存（DataSave がビルドに入るまで何もしない）
+	// ゲームデータ保存
 	public void timingSave()
 	{
-#if DATASAVE
 		new DataSave().save();
-#endif
 	}
 
 	// エサを替えると FEED_HOURS 続き、なめこはそこから生える
