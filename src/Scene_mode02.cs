@@ -177,6 +177,7 @@ public class Scene_mode02 : MonoBehaviour {
 		prvSetVisible("・詳細枠", false);
 		prvSetVisible("・詳細画像", false);
 		prvSetVisible("・戻る:有効", false);
+		GameObject.Find("textGui").GetComponent<TextMesh>().text = "";
 		TextUtil.setDefoultParam(GameObject.Find("textGui"));
 		mouseClick.removeColliderBackButton();
 		mouseClick.setColliderArrows();
@@ -199,6 +200,7 @@ public class Scene_mode02 : MonoBehaviour {
 			break;
 		case 2:		// 終了（栽培画面で告知、お店で壁紙解放）
 			prvSetVisible("・図鑑クリアバナー:有効", false);
+			GameObject.Find("textGui").GetComponent<TextMesh>().text = "";
 			gameData.setGameFlagAtIndex(4, 1);
 			break;
 		}
