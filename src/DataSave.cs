@@ -1058,8 +1058,7 @@ public class DataSave
 		
 
 	/// <summary>
-	/// Refreshes only the listed fields from GameData. Season values, the keep fields and the
-	/// background-service fields keep whatever they held before.
+	/// Refreshes the saved fields from GameData.
 	/// </summary>
 	public void readGameData()
 	{
@@ -1088,19 +1087,8 @@ public class DataSave
 		m_bornFlg = gameData.bornFlag;					// ゲーム内での各種フィルムフラグ
 		m_itemFlg = gameData.itemFlag;					// ゲーム内での各種フィルムフラグ
 		m_cropFlg = gameData.cropFlag;					// ゲーム内での各種フィルムフラグ
-		// The rest of what createSave writes, so a save after a restore keeps the restored values.
-		m_season = gameData.season;
-		m_moneySeason = gameData.moneySeason_;
-		m_growStepSeason = gameData.growStepSeason;
-		m_keepType = gameData.keepType;
-		m_keeyTime = gameData.keepTime;
-		m_isBgsRestored = gameData.isBgsRestored;
-		m_LastServerBackUp = gameData.lastServerBackUp;
-		m_bgsDistgameDate = gameData.bgsDistgameDate;
-		m_bgsDistfeedDate = gameData.bgsDistfeedDate;
-		m_bgsDistgoneDate = gameData.bgsDistgoneDate;
-		m_bgsDistbornDate = gameData.bgsDistbornDate;
-		m_bgsDistmoldDate = gameData.bgsDistmoldDate;
+		// The rest of what createSave writes (season, keep, backup), so a later save keeps them.
+		init();
 	}
 
 	/// <summary>
