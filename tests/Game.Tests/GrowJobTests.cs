@@ -71,10 +71,12 @@ public class GrowJobTests : IDisposable
 	public void ATapHarvestsAMushroomAndADragHarvestsEachOnItsWay()
 	{
 		StartGrowing();
+		PlayerPrefs.DeleteKey("SaveData1_h");
 		Assert.True(m_Player.Tap("※なめこ_05"));
 		Assert.Equal(2, Slot(4).mode);
 		m_Player.Wait(3.5f);
 		Assert.Equal(0, Slot(4).type);
+		Assert.True(PlayerPrefs.HasKey("SaveData1_h"));
 		Assert.True(Money() > 0);
 		Assert.Equal(1, m_Data.cropFlagAtINdex(3));
 		// the next mushroom of the slot grows at the slot, not where the harvest flew
