@@ -42,9 +42,8 @@ public abstract class AssetBundleLoader_Base
 	 * サーバーファイルのURLを構築する. アドレスは設定 settings/server から.
 	 */
 	protected void prtInitialize( string i_FileName ) {
-		TextAsset	server	= (TextAsset)Resources.Load( "settings/server" );
 		m_FileName	= i_FileName;
-		m_ServerUrl	= server.text.Trim() + "assetbundle/" + i_FileName;
+		m_ServerUrl	= GameData.stfGetServerUrl() + "assetbundle/" + i_FileName;
 	}
 
 	protected string	prtGetFileName() { return m_FileName; }

@@ -45,7 +45,7 @@ public class BgsLoadController : MonoBehaviour
 		form.AddField("pass1", i_UidAndPw.pass1);
 		form.AddField("pass2", i_UidAndPw.pass2);
 		form.AddField("pass3", i_UidAndPw.pass3);
-		m_WWW = new WWW(BgsSaveController.stfGetServerUrl() + "backup/load", form);
+		m_WWW = new WWW(GameData.stfGetServerUrl() + "backup/load", form);
 		m_LoadData = new StructBgsLoadData();
 		m_LoadData.state = StructBgsLoadData.STATE.LOADING;
 	}

@@ -65,7 +65,7 @@ public class BgsSaveController : MonoBehaviour
 				WWWForm form = new WWWForm();
 				form.AddField("uid", CreateUserService.ReadUserId());
 				form.AddField("data", Convert.ToBase64String(bytes));
-				m_WWW = new WWW(stfGetServerUrl() + "backup/save", form);
+				m_WWW = new WWW(GameData.stfGetServerUrl() + "backup/save", form);
 				m_SaveData.state = StrucBgsSaveData.STATE.SAVEING;
 				break;
 			}
@@ -112,14 +112,5 @@ public class BgsSaveController : MonoBehaviour
 		CreateUserService.saveBgsUidAndPassword(uidAndPw);
 		GameData.getInstance().lastServerBackUp = DateTime.Now;
 		return StrucBgsSaveData.STATE.END;
-	}
-
-	/// <summary>
-	/// The server address of the one setting settings/server.
-	/// </summary>
-	public static string stfGetServerUrl()
-	{
-		TextAsset setting = (TextAsset)Resources.Load("settings/server");
-		return setting.text.Trim();
 	}
 }

@@ -23,8 +23,7 @@ public class CreateUserService
 	}
 
 	private IEnumerator prvCreateUser( Action<string> i_OnSuccess, Action<string> i_OnError ) {
-		TextAsset	server	= (TextAsset)Resources.Load( "settings/server" );
-		WWW			www		= new WWW( server.text.Trim() + "user/new", new WWWForm() );
+		WWW			www		= new WWW( GameData.stfGetServerUrl() + "user/new", new WWWForm() );
 		while ( !www.isDone ) {
 			yield return null;
 		}

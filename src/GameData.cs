@@ -133,11 +133,17 @@ public class GameData
 		return string.Format("wallpaper_and_{0:00}.png", key);
 	}
 
+	// サーバーのアドレス（ただ一つの設定 settings/server）
+	public static string stfGetServerUrl()
+	{
+		TextAsset server = (TextAsset)Resources.Load("settings/server");
+		return server.text.Trim();
+	}
+
 	// 壁紙はサーバー設定のアドレスの wallpaper/ から
 	public static string getLoadWallUrl()
 	{
-		TextAsset server = (TextAsset)Resources.Load("settings/server");
-		return server.text.Trim() + "wallpaper/";
+		return stfGetServerUrl() + "wallpaper/";
 	}
 
 	// アセットバンドルの保存先、i_bCreate ならフォルダを作る

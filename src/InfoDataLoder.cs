@@ -25,10 +25,9 @@ public class InfoDataLoder : MonoBehaviour
 	 * ロード開始.
 	 */
 	public void startLoadInfo() {
-		TextAsset	server	= (TextAsset)Resources.Load( "settings/server" );
 		m_bLoded	= false;
 		m_Info		= null;
-		m_WWW		= new WWW( server.text.Trim() + "info.json" );
+		m_WWW		= new WWW( GameData.stfGetServerUrl() + "info.json" );
 	}
 
 	private void Update() {
