@@ -22,14 +22,11 @@ namespace UnityEngine
 		public virtual int height { get; set; }
 	}
 
-	public enum TextureFormat { ARGB32, RGBA32, RGB24 }
-
 	// Keeps the PNG bytes it was made from; width and height come from the PNG header.
 	public class Texture2D : Texture
 	{
 		byte[] m_Png;
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 		public bool LoadImage(byte[] data)
 		{
 			if (data == null || data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G') return false;
@@ -39,7 +36,6 @@ namespace UnityEngine
 			return true;
 		}
 		public byte[] EncodeToPNG() { return m_Png ?? BlankPng(width, height); }
-		public void Apply() { }
 
 		// A fully transparent RGBA image of the given size.
 		public static byte[] BlankPng(int w, int h)
@@ -79,15 +75,6 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; internal set; }
-		public Rect rect { get; internal set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-		{
-			Sprite s = new Sprite();
-			s.texture = texture;
-			s.rect = rect;
-			s.name = texture != null ? texture.name : "";
-			return s;
-		}
 	}
 
 	public class Shader : Object
@@ -106,11 +93,8 @@ namespace UnityEngine
 		public Shader shader;
 		public Color color = Color.white;
 		public Texture mainTexture;
-		public int renderQueue;
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
 		public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; name = source.name; }
-		public void SetColor(string property, Color c) { color = c; }
-		public void SetTexture(string property, Texture t) { mainTexture = t; }
 	}
 
 	public class Font : Object
@@ -125,7 +109,6 @@ namespace UnityEngine
 		Vector3[] m_Vertices = new Vector3[0];
 		public Vector3[] vertices { get { return (Vector3[])m_Vertices.Clone(); } set { m_Vertices = (Vector3[])value.Clone(); } }
 		public Vector2[] uv = new Vector2[0];
-		public Vector2[] uv2 = new Vector2[0];
 		public Vector3[] normals = new Vector3[0];
 		public Color[] colors = new Color[0];
 		public int[] triangles = new int[0];
@@ -147,7 +130,6 @@ namespace UnityEngine
 			for (int i = 0; i < normals.Length; i++) normals[i] = new Vector3(0, 0, -1);
 		}
 		public void Clear() { m_Vertices = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
-		public void MarkDynamic() { }
 		internal override Object CloneAsset()
 		{
 			Mesh m = (Mesh)MemberwiseClone();
@@ -216,7 +198,7 @@ namespace UnityEngine
 				Texture2D tex = new Texture2D(0, 0);
 				tex.LoadImage(File.ReadAllBytes(file));
 				tex.name = name;
-				o = sprite ? Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f)) : (Object)tex;
+				o = sprite ? new Sprite { texture = tex } : (Object)tex;
 			} else if (ext == ".prefab") {
 				o = ReadPrefab(File.ReadAllLines(file));
 			} else if (ext == ".shader") {
@@ -284,7 +266,6 @@ namespace UnityEngine
 			} catch (InvalidDataException) { return null; }
 		}
 		public bool Contains(string name) { return m_Entries.ContainsKey(name); }
-		public string[] GetAllAssetNames() { return new List<string>(m_Entries.Keys).ToArray(); }
 		public Object LoadAsset(string name)
 		{
 			byte[] data;

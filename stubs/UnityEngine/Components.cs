@@ -17,7 +17,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		Material m_Shared;
 		Material m_Instance;
-		public int sortingOrder;
 		public Material sharedMaterial { get { return m_Instance ?? m_Shared; } set { m_Shared = value; m_Instance = null; } }
 		// An instance per renderer, made from the shared material on first use.
 		public Material material
@@ -25,8 +24,6 @@ namespace UnityEngine
 			get { if (m_Instance == null && m_Shared != null) m_Instance = new Material(m_Shared); return m_Instance; }
 			set { m_Shared = value; m_Instance = value; }
 		}
-		public Material[] materials { get { return new Material[] { material }; } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		internal override void OnCloned(Component original) { m_Shared = ((Renderer)original).sharedMaterial; m_Instance = null; }
 	}
 
@@ -40,7 +37,6 @@ namespace UnityEngine
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum TextAlignment { Left, Center, Right }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
 	public class TextMesh : Component
 	{
@@ -52,7 +48,6 @@ namespace UnityEngine
 		public float characterSize = 1f;
 		public float lineSpacing = 1f;
 		public Color color = Color.white;
-		public FontStyle fontStyle;
 	}
 
 	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
@@ -61,27 +56,19 @@ namespace UnityEngine
 	{
 		public RenderMode renderMode;
 		public Camera worldCamera;
-		public int sortingOrder;
 	}
 
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta = new Vector2(100, 100);
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
 	}
 
 	public class Camera : Behaviour
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public float depth;
-		public Color backgroundColor = Color.black;
 		float m_Aspect = -1f;
 		public float aspect { get { return m_Aspect > 0 ? m_Aspect : (float)Screen.width / Screen.height; } set { m_Aspect = value; } }
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
 
 		// The camera of the active object named "Main Camera".
 		public static Camera main
@@ -116,7 +103,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool playOnAwake = true;
 		public bool loop;
-		public bool mute;
 		public float volume = 1f;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; Engine.Print("sound: " + (clip != null ? clip.name : "(none)")); }
@@ -127,7 +113,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		// Distance along the ray to this collider, or -1 when the ray misses it.
 		internal virtual float Intersect(Ray ray) { return -1f; }
 	}
@@ -172,9 +157,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public float distance;
-		public Vector3 point;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public static class Physics
@@ -190,11 +172,10 @@ namespace UnityEngine
 					Collider col = c as Collider;
 					if (col == null || !col.enabled || col.m_Destroyed) continue;
 					float t = col.Intersect(ray);
-					if (t >= 0f && t <= distance && t < best) { best = t; hit.collider = col; hit.distance = t; hit.point = ray.GetPoint(t); }
+					if (t >= 0f && t <= distance && t < best) { best = t; hit.collider = col; }
 				}
 			}
 			return hit.collider != null;
 		}
-		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity); }
 	}
 }

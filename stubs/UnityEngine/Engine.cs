@@ -177,7 +177,6 @@ namespace UnityEngine
 			s_Coroutines.Add(c);
 			Advance(c);
 		}
-		internal static void StopCoroutines(MonoBehaviour owner) { foreach (Coroutine c in s_Coroutines) if (c.m_Owner == (object)owner) c.m_Done = true; }
 
 		static bool Ready(object wait)
 		{
@@ -186,8 +185,6 @@ namespace UnityEngine
 			if (www != null) return www.isDone;
 			Coroutine co = wait as Coroutine;
 			if (co != null) return co.m_Done;
-			WaitForSeconds ws = wait as WaitForSeconds;
-			if (ws != null) return Time.time >= ws.m_Until;
 			return true;
 		}
 

@@ -10,11 +10,8 @@ namespace UnityEngine
 	{
 		internal bool m_Destroyed;
 		string m_Name = "";
-		static int s_NextId = 1;
-		readonly int m_Id = s_NextId++;
 
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
-		public int GetInstanceID() { return m_Id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		static bool Alive(Object o) { return !ReferenceEquals(o, null) && !o.m_Destroyed; }
@@ -53,7 +50,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { if (Alive(obj)) Engine.QueueDestroy(obj); }
 		public static void Destroy(Object obj, float t) { Destroy(obj); }
-		public static void DestroyImmediate(Object obj) { if (Alive(obj)) Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj as GameObject;
@@ -70,13 +66,6 @@ namespace UnityEngine
 				if (c != null) return c;
 			}
 			return null;
-		}
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			List<T> list = new List<T>();
-			foreach (GameObject go in Engine.SceneObjects())
-				if (go.activeInHierarchy) foreach (Component c in go.m_Components) if (c is T) list.Add((T)(Object)c);
-			return list.ToArray();
 		}
 	}
 
@@ -98,10 +87,6 @@ namespace UnityEngine
 			m_Components.Add(m_Transform);
 			if (!m_IsAsset) Engine.Register(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
@@ -111,7 +96,6 @@ namespace UnityEngine
 			get { return m_ActiveSelf && (m_Transform.m_Parent == null || m_Transform.m_Parent.gameObject.activeInHierarchy); }
 		}
 		public string tag { get; set; }
-		public int layer { get; set; }
 
 		public void SetActive(bool value)
 		{
@@ -216,7 +200,6 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		public bool enabled = true;
-		public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class YieldInstruction { }
@@ -228,14 +211,6 @@ namespace UnityEngine
 		internal bool m_Done;
 		internal object m_Wait;
 	}
-
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal float m_Until;
-		public WaitForSeconds(float seconds) { m_Until = Time.time + seconds; }
-	}
-
-	public class WaitForEndOfFrame : YieldInstruction { }
 
 	public class MonoBehaviour : Behaviour
 	{
@@ -250,14 +225,11 @@ namespace UnityEngine
 			Engine.StartCoroutine(c);
 			return c;
 		}
-		public void StopCoroutine(Coroutine c) { if (c != null) c.m_Done = true; }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 		public void Invoke(string methodName, float time)
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), methodName);
 			if (m != null) m.Invoke(this, null);
 		}
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -320,12 +292,9 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) { return Math.Abs(b) < 1e-9f ? 0f : a / b; }
 
-		public void Translate(Vector3 d) { m_LocalPosition = m_LocalPosition + m_LocalRotation * d; }
 
 		public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
 		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
-		public int childCount { get { return m_Children.Count; } }
-		public Transform GetChild(int i) { return m_Children[i]; }
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
@@ -342,7 +311,6 @@ namespace UnityEngine
 			}
 			if (p != null && gameObject.activeInHierarchy) Engine.AwakeTree(gameObject);
 		}
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
 
 		public Transform Find(string n)
 		{

@@ -12,12 +12,9 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float fixedTime { get { return time; } }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static float realtimeSinceStartup { get { return (float)(DateTime.Now - s_Start).TotalSeconds; } }
-		public static int frameCount { get; private set; }
-		public static float timeScale = 1f;
-		internal static void Advance(float dt) { deltaTime = dt; time += dt; frameCount++; }
-		internal static void Reset() { deltaTime = 0; time = 0; frameCount = 0; s_Start = DateTime.Now; }
+		internal static void Advance(float dt) { deltaTime = dt; time += dt; }
+		internal static void Reset() { deltaTime = 0; time = 0; s_Start = DateTime.Now; }
 	}
 
 	public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13, Menu = 319 }
@@ -30,10 +27,7 @@ namespace UnityEngine
 		public static Vector3 acceleration { get; set; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_Down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_Up; }
-		public static bool GetMouseButton(int button) { return button == 0 && s_Held; }
 		public static bool GetKey(KeyCode key) { return s_Keys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return s_Keys.Contains(key); }
-		public static int touchCount { get { return s_Held ? 1 : 0; } }
 		public static void ResetInputAxes() { s_Down = s_Up = false; s_Keys.Clear(); }
 
 		// The player's side: press or release the finger, hold a key for the coming frame.
@@ -55,23 +49,15 @@ namespace UnityEngine
 		public static int width = 640;
 		public static int height = 1136;
 		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
-		public static float dpi = 326f;
-		public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight, autorotateToPortrait = true, autorotateToPortraitUpsideDown;
-		public static int sleepTimeout;
 	}
 
 	public enum SystemLanguage { Japanese, English, Unknown }
-	public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, OSXEditor }
 
 	public static class Application
 	{
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-data");
 		public static string temporaryCachePath = Path.Combine(Path.GetTempPath(), "game-cache");
 		public static SystemLanguage systemLanguage = SystemLanguage.Japanese;
-		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static int targetFrameRate = 60;
 		public static string loadedLevelName { get { return Engine.LoadedLevel; } }
 		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
 		public static void OpenURL(string url) { Engine.Print("open url: " + url); }
@@ -127,7 +113,6 @@ namespace UnityEngine
 		}
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static void Save()
 		{
 			if (s_Values == null) return;
@@ -145,15 +130,12 @@ namespace UnityEngine
 		// Debug.Log lines are printed only when this is on (the player's -v option).
 		public static bool logEnabled = true;
 		public static void Log(object message) { if (logEnabled) Engine.Print("log: " + message); }
-		public static void LogWarning(object message) { if (logEnabled) Engine.Print("warning: " + message); }
-		public static void LogError(object message) { Engine.Print("error: " + message); }
 	}
 
 	public static class SystemInfo
 	{
 		public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20); } }
 		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-		public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
 	}
 
 	public static class Profiler

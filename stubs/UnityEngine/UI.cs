@@ -10,8 +10,6 @@ namespace UnityEngine.Events
 	{
 		List<UnityAction> m_Listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) { m_Listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
-		public void RemoveAllListeners() { m_Listeners.Clear(); }
 		public void Invoke() { foreach (UnityAction a in new List<UnityAction>(m_Listeners)) a(); }
 	}
 }
@@ -24,9 +22,9 @@ namespace UnityEngine.EventSystems
 		void Update()
 		{
 			RaycastHit hit;
-			if (!Input.GetMouseButtonDown(0) || Camera.main == null || !Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit)) return;
+			if (!Input.GetMouseButtonDown(0) || Camera.main == null || !Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, float.PositiveInfinity)) return;
 			UI.Button button = hit.collider.gameObject.GetComponent<UI.Button>();
-			if (button != null && button.interactable) button.onClick.Invoke();
+			if (button != null) button.onClick.Invoke();
 		}
 	}
 }
@@ -45,19 +43,12 @@ namespace UnityEngine.UI
 		public TextAnchor alignment;
 		public float lineSpacing = 1f;
 		public Font font;
-		public FontStyle fontStyle;
-	}
-
-	public class Image : Graphic
-	{
-		public Sprite sprite;
 	}
 
 	public class Button : Behaviour
 	{
 		public class ButtonClickedEvent : Events.UnityEvent { }
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
-		public bool interactable = true;
 		internal override void OnCloned(Component original) { onClick = new ButtonClickedEvent(); }
 	}
 
@@ -65,6 +56,5 @@ namespace UnityEngine.UI
 	public class InputField : Behaviour
 	{
 		public string text = "";
-		public int characterLimit;
 	}
 }
