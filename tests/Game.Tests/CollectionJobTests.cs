@@ -81,12 +81,6 @@ public class CollectionJobTests : IDisposable
 		Tap("・戻る:有効");
 		Assert.False(Scene.detailFlg || Shown("・詳細画像"));
 		Assert.Equal("", DetailText());
-		// Escape closes a detail too, and only the detail
-		Tap("※なめこ_3");
-		m_Player.Key("Escape");
-		m_Player.Wait(1f);
-		Assert.False(Scene.detailFlg);
-		Assert.Equal("Scene_mode02S", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -150,6 +144,12 @@ public class CollectionJobTests : IDisposable
 		Application.LoadLevel("Scene_mode02S");
 		m_Player.Wait(1.5f);
 		m_Lines.Clear();
+		// the first Escape closes an open detail only
+		Tap("※なめこ_2");
+		m_Player.Key("Escape");
+		m_Player.Wait(0.5f);
+		Assert.False(Scene.detailFlg);
+		Assert.Equal("Scene_mode02S", Application.loadedLevelName);
 		m_Player.Key("Escape");
 		m_Player.Wait(1f);
 		Assert.Equal("Scene_mode00S", Application.loadedLevelName);
