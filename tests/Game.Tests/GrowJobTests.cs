@@ -74,6 +74,7 @@ public class GrowJobTests : IDisposable
 		PlayerPrefs.DeleteKey("SaveData1_h");
 		Assert.True(m_Player.Tap("※なめこ_05"));
 		Assert.Equal(2, Slot(4).mode);
+		Assert.Contains("sound: se004", m_Lines);
 		m_Player.Wait(3.5f);
 		Assert.Equal(0, Slot(4).type);
 		Assert.True(PlayerPrefs.HasKey("SaveData1_h"));
