@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -22,7 +21,7 @@ public class GrowJobTests : IDisposable
 		if (Directory.Exists(dir)) Directory.Delete(dir, true);
 		Engine.Output = m_Lines.Add;
 		m_Player = new GamePlayer(dir);
-		typeof(GameData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		JobTestKit.NewProcess();
 		m_Data = GameData.getInstance();
 		if (tutorialsDone) {
 			m_Data.setGameFlagAtIndex(1, 1);
@@ -46,11 +45,7 @@ public class GrowJobTests : IDisposable
 
 	int Money() { int sum = 0; foreach (int m in m_Data.moneySeason_) sum += m; return sum; }
 
-	string DialogText()
-	{
-		foreach (string l in m_Player.Dump()) if (l.StartsWith("text canvasText: ")) return l.Substring(17).Replace("\\n", "\n");
-		return null;
-	}
+	string DialogText() { return JobTestKit.DialogText(m_Player); }
 
 	[Fact]
 	public void MushroomsAppearInEmptySlotsAfterTimeAndGrowToIdle()
