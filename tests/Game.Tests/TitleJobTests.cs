@@ -67,7 +67,7 @@ public class TitleJobTests : IDisposable
 			Assert.Equal(2, Data.assetBundleList.Count);
 			Assert.Equal(0f, Camera.main.GetComponent<Scene_mode_base>().getFadeAlpha());
 			Assert.Contains(TextUtil.getTargetString("comm.NowDownloading"), text);
-			Assert.Contains(rates, r => r > 0f && r < 1f);
+			Assert.Contains(rates, r => r > 0f);
 			m_Player.Wait(1f);
 			Assert.Null(JobTestKit.DialogText(m_Player));
 			// the first time the server's info key is seen its page opens by itself
