@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -22,7 +21,7 @@ public class CollectionJobTests : IDisposable
 		if (Directory.Exists(dir)) Directory.Delete(dir, true);
 		Engine.Output = m_Lines.Add;
 		m_Player = new GamePlayer(dir);
-		typeof(GameData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		JobTestKit.NewProcess();
 		m_Data = GameData.getInstance();
 		m_Data.setGameFlagAtIndex(3, 1);
 		foreach (int no in new[] { 2, 9, 53 }) m_Data.setBornFlagAtIndex(no, 1);
@@ -36,11 +35,7 @@ public class CollectionJobTests : IDisposable
 
 	bool Shown(string name) { return GameObject.Find(name).GetComponent<Renderer>().enabled; }
 
-	string DialogText()
-	{
-		foreach (string l in m_Player.Dump()) if (l.StartsWith("text canvasText: ")) return l.Substring(17).Replace("\\n", "\n");
-		return null;
-	}
+	string DialogText() { return JobTestKit.DialogText(m_Player); }
 
 	string DetailText() { return GameObject.Find("textGui").GetComponent<TextMesh>().text; }
 
