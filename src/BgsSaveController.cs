@@ -99,17 +99,9 @@ public class BgsSaveController : MonoBehaviour
 		{
 			return StrucBgsSaveData.STATE.ERROR_WWW;
 		}
-		StructBgsUidAndPassword uidAndPw = new StructBgsUidAndPassword();
-		uidAndPw.id1 = words[1];
-		uidAndPw.id2 = words[2];
-		uidAndPw.id3 = words[3];
-		uidAndPw.pass1 = words[4];
-		uidAndPw.pass2 = words[5];
-		uidAndPw.pass3 = words[6];
-		m_SaveData.uidAndPasseord = uidAndPw;
-
 		// バックアップメニューに表示するため保存しておく
-		CreateUserService.saveBgsUidAndPassword(uidAndPw);
+		CreateUserService.saveBgsUidAndPassword(string.Join(" ", words, 1, 6));
+		m_SaveData.uidAndPasseord = CreateUserService.getBgsUidAndPassword();
 		GameData.getInstance().lastServerBackUp = DateTime.Now;
 		return StrucBgsSaveData.STATE.END;
 	}

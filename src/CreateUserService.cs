@@ -57,10 +57,10 @@ public class CreateUserService
 	}
 
 	/**
-	 * バックアップでもらったIDとパスワードを保存する (BgsSaveController から).
+	 * バックアップでもらったIDとパスワード (空白区切りの６つ) を保存する (BgsSaveController から).
 	 */
-	public static void saveBgsUidAndPassword( StructBgsUidAndPassword i_UidAndPw ) {
-		PlayerPrefs.SetString( KEY_UID_AND_PASS, string.Join( " ", i_UidAndPw.id1, i_UidAndPw.id2, i_UidAndPw.id3, i_UidAndPw.pass1, i_UidAndPw.pass2, i_UidAndPw.pass3 ) );
+	public static void saveBgsUidAndPassword( string i_UidAndPw ) {
+		PlayerPrefs.SetString( KEY_UID_AND_PASS, i_UidAndPw );
 		PlayerPrefs.Save();
 	}
 }
