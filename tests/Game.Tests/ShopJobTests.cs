@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -23,7 +22,7 @@ public class ShopJobTests : IDisposable
 		if (Directory.Exists(m_Dir)) Directory.Delete(m_Dir, true);
 		Engine.Output = m_Lines.Add;
 		m_Player = new GamePlayer(m_Dir);
-		typeof(GameData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		JobTestKit.NewProcess();
 		m_Data = GameData.getInstance();
 		foreach (int[] f in new[] { new[] { 1, 1 }, new[] { 7, 8 }, new[] { 2, 1 }, new[] { 8, 8 }, new[] { 9, 1 } })
 			m_Data.setGameFlagAtIndex(f[0], f[1]);
@@ -38,11 +37,7 @@ public class ShopJobTests : IDisposable
 		m_Player.Wait(seconds);
 	}
 
-	string DialogText()
-	{
-		foreach (string l in m_Player.Dump()) if (l.StartsWith("text canvasText: ")) return l.Substring(17).Replace("\\n", "\n");
-		return null;
-	}
+	string DialogText() { return JobTestKit.DialogText(m_Player); }
 
 	void AssertDialog(string key) { Assert.Equal(TextUtil.getTargetString(key), DialogText()); }
 
