@@ -168,14 +168,16 @@ public class GamePlayer
 		return true;
 	}
 
-	// Visible objects with positions, then every text on screen.
+	// Visible and touchable objects with positions, then every text on screen.
 	public List<string> Dump()
 	{
 		List<string> lines = new List<string>();
 		foreach (GameObject go in Engine.SceneObjects()) {
 			if (!go.activeInHierarchy) continue;
 			Renderer r = go.GetComponent<Renderer>();
-			if (r != null && r.enabled) lines.Add("object " + go.name + " " + go.transform.position);
+			BoxCollider col = go.GetComponent<BoxCollider>();
+			bool touch = col != null && col.enabled;
+			if ((r != null && r.enabled) || touch) lines.Add("object " + go.name + " " + go.transform.position + (touch ? " touch" : ""));
 		}
 		foreach (GameObject go in Engine.SceneObjects()) {
 			if (!go.activeInHierarchy) continue;
