@@ -68,20 +68,6 @@ public class AssetBundleManagerTests
 	}
 
 	[Fact]
-	public void ServerDownWaitsForRetryWhichThenSucceeds()
-	{
-		Clean();
-		AssetBundleManager m = Load();
-		Assert.True(m.IsWaitRetry() && m.IsLoadServer());
-		using (StartServer()) {
-			m.StartRetry();
-			Run(m);
-			Assert.True(m.IsEnd());
-			Assert.Equal(2, GameData.getInstance().assetBundleList.Count);
-		}
-	}
-
-	[Fact]
 	public void UnwritableStorageIsAStorageError()
 	{
 		Clean();

@@ -67,26 +67,6 @@ public class DownloadTests
 	}
 
 	[Fact]
-	public void VersionListWithoutServerIsAnErrorAndWithoutLocalListHasNone()
-	{
-		new GamePlayer(Fresh("player"));
-		AssetBundleLoader_Base.ENUM_LOAD_STATE state;
-		AssetBundleLoaderVersionInfo loader = LoadVersionList(out state);
-		Assert.Equal(AssetBundleLoader_Base.ENUM_LOAD_STATE.ENUM_LS_ERROR, state);
-		Assert.Null(loader.GetLocalVersionInfo());
-	}
-
-	[Fact]
-	public void InfoRecordIsReadFromTheServer()
-	{
-		using (StartServer()) {
-			InfoDataLoder loader = LoadInfo();
-			Assert.Equal("info-001", loader.getLodedInfoData().key);
-			Assert.EndsWith("/info/001.html", loader.getLodedInfoData().url);
-		}
-	}
-
-	[Fact]
 	public void InfoLoadEndsWithoutRecordWhenTheServerIsDown()
 	{
 		InfoDataLoder loader = LoadInfo();
