@@ -11,11 +11,6 @@ public class AssetBundleManagerTests
 	static readonly string Store = Path.Combine(Path.GetTempPath(), "bundle-test-store");
 	static string Local(string file) { return GameData.stfGetAssetBundleLocalStoragePath(true) + file; }
 
-	static IDisposable StartServer()
-	{
-		return GameServerHost.Start(Resources.Load<TextAsset>("settings/server").text.Trim(), Store);
-	}
-
 	// A fresh manager on a player over the kept data folder; runs frames until it ends or waits.
 	static AssetBundleManager Load()
 	{
@@ -44,7 +39,7 @@ public class AssetBundleManagerTests
 	public void FirstLoadDownloadsAllThenLocalThenOnlyTheChangedBundle()
 	{
 		Clean();
-		using (StartServer()) {
+		using (JobTestKit.StartServer(Store)) {
 			AssetBundleManager m = Load();
 			Assert.True(m.IsEnd() && m.IsLoadServer());
 			Assert.Equal(2, GameData.getInstance().assetBundleList.Count);
@@ -73,7 +68,7 @@ public class AssetBundleManagerTests
 		Clean();
 		new GamePlayer(Data);
 		Directory.CreateDirectory(Local("nameko.unity3d"));
-		using (StartServer()) {
+		using (JobTestKit.StartServer(Store)) {
 			Assert.True(Load().IsStorageError());
 		}
 	}

@@ -17,8 +17,7 @@ public class CollectionJobTests : IDisposable
 	// Species 2, 9 (harvested 5 times) and 53 found; the how-to already offered unless told otherwise.
 	void Open(Action<GameData> setup = null)
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "collection-job-test");
-		if (Directory.Exists(dir)) Directory.Delete(dir, true);
+		string dir = JobTestKit.Fresh("collection-job-test");
 		Engine.Output = m_Lines.Add;
 		m_Player = new GamePlayer(dir);
 		JobTestKit.NewProcess();
@@ -39,11 +38,7 @@ public class CollectionJobTests : IDisposable
 
 	string DetailText() { return GameObject.Find("textGui").GetComponent<TextMesh>().text; }
 
-	void Tap(string name, float seconds = 0.5f)
-	{
-		Assert.True(m_Player.Tap(name), name);
-		m_Player.Wait(seconds);
-	}
+	void Tap(string name, float seconds = 0.5f) { JobTestKit.Tap(m_Player, name, seconds); }
 
 	[Fact]
 	public void BothArrowsTurnThePagesRoundTheEnds()

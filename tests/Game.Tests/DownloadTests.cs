@@ -7,18 +7,6 @@ using Xunit;
 // Downloads from the server stand-in: the version list, the info record and the user id.
 public class DownloadTests
 {
-	static string Fresh(string name)
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "download-test-" + name);
-		if (Directory.Exists(dir)) Directory.Delete(dir, true);
-		return dir;
-	}
-
-	static IDisposable StartServer()
-	{
-		return GameServerHost.Start(Resources.Load<TextAsset>("settings/server").text.Trim(), Fresh("store"));
-	}
-
 	// Runs frames until done() holds (10 s at most).
 	static void RunUntil(Func<bool> done)
 	{
@@ -30,7 +18,7 @@ public class DownloadTests
 
 	static InfoDataLoder LoadInfo()
 	{
-		new GamePlayer(Fresh("player"));
+		new GamePlayer(JobTestKit.Fresh("download-test-player"));
 		InfoDataLoder loader = new GameObject("Main Camera").AddComponent<InfoDataLoder>();
 		loader.startLoadInfo();
 		RunUntil(loader.isLoded);
@@ -53,10 +41,10 @@ public class DownloadTests
 	[Fact]
 	public void VersionListReadsLocalAndServerListsLargestBundleFirst()
 	{
-		new GamePlayer(Fresh("player"));
+		new GamePlayer(JobTestKit.Fresh("download-test-player"));
 		File.WriteAllText(GameData.stfGetAssetBundleLocalStoragePath(true) + "versions.json", "{\"m_dicInfo\": {\"title.unity3d\": \"0,252\"}}");
 		AssetBundleLoader_Base.ENUM_LOAD_STATE state;
-		using (StartServer()) {
+		using (JobTestKit.StartServer(JobTestKit.Fresh("download-test-store"))) {
 			AssetBundleLoaderVersionInfo loader = LoadVersionList(out state);
 			Assert.Equal(AssetBundleLoader_Base.ENUM_LOAD_STATE.ENUM_LS_END, state);
 			Assert.Equal("0,252", loader.GetLocalVersionInfo().m_dicInfo["title.unity3d"]);
@@ -77,7 +65,7 @@ public class DownloadTests
 	[Fact]
 	public void NewUserIdIsRegisteredAndKept()
 	{
-		using (StartServer()) {
+		using (JobTestKit.StartServer(JobTestKit.Fresh("download-test-store"))) {
 			InfoDataLoder host = LoadInfo();
 			string id = null;
 			new CreateUserService().StartCreateUserBgs(host, x => id = x, x => id = "error " + x);

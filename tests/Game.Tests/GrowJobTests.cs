@@ -17,8 +17,7 @@ public class GrowJobTests : IDisposable
 	// A game past its first tutorials; slots 5-7 hold idle mushrooms of species 3, 3 and 4.
 	void StartGrowing(bool tutorialsDone = true, bool mushrooms = true, Action<GameData> setup = null)
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "grow-job-test");
-		if (Directory.Exists(dir)) Directory.Delete(dir, true);
+		string dir = JobTestKit.Fresh("grow-job-test");
 		Engine.Output = m_Lines.Add;
 		m_Player = new GamePlayer(dir);
 		JobTestKit.NewProcess();
@@ -42,8 +41,6 @@ public class GrowJobTests : IDisposable
 	}
 
 	GameDataNameko Slot(int i) { return (GameDataNameko)m_Data.namekoItems[i]; }
-
-	int Money() { int sum = 0; foreach (int m in m_Data.moneySeason_) sum += m; return sum; }
 
 	string DialogText() { return JobTestKit.DialogText(m_Player); }
 
@@ -73,21 +70,21 @@ public class GrowJobTests : IDisposable
 		m_Player.Wait(3.5f);
 		Assert.Equal(0, Slot(4).type);
 		Assert.True(PlayerPrefs.HasKey("SaveData1_h"));
-		Assert.True(Money() > 0);
+		Assert.True(JobTestKit.Money() > 0);
 		Assert.Equal(1, m_Data.cropFlagAtINdex(3));
 		// the next mushroom of the slot grows at the slot, not where the harvest flew
 		Slot(4).type = 3;
 		Slot(4).mode = 0;
 		m_Player.Wait(1.5f);
 		Assert.Equal(-200f, Slot(4).self.transform.position.y);
-		int money = Money();
+		int money = JobTestKit.Money();
 		Assert.True(m_Player.Drag("※なめこ_06", "※なめこ_07"));
 		m_Player.Wait(3.5f);
 		Assert.Equal(0, Slot(5).type);
 		Assert.Equal(0, Slot(6).type);
 		Assert.Equal(2, m_Data.cropFlagAtINdex(3));
 		Assert.Equal(1, m_Data.cropFlagAtINdex(4));
-		Assert.True(Money() > money);
+		Assert.True(JobTestKit.Money() > money);
 	}
 
 	[Fact]

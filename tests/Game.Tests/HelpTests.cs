@@ -11,22 +11,15 @@ public class HelpTests
 	List<string> m_Out = new List<string>();
 	string m_Store;
 
-	static string Fresh(string name)
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "help-test-" + name);
-		if (Directory.Exists(dir)) Directory.Delete(dir, true);
-		return dir;
-	}
-
 	IDisposable StartServer()
 	{
-		m_Store = Fresh("store");
-		return GameServerHost.Start(Resources.Load<TextAsset>("settings/server").text.Trim(), m_Store);
+		m_Store = JobTestKit.Fresh("help-test-store");
+		return JobTestKit.StartServer(m_Store);
 	}
 
 	GamePlayer Open()
 	{
-		GamePlayer p = new GamePlayer(Fresh("player"));
+		GamePlayer p = new GamePlayer(JobTestKit.Fresh("help-test-player"));
 		Engine.Output = m_Out.Add;
 		// The game state outlives a player: no earlier save or restore.
 		GameData.getInstance().lastServerBackUp = DateTime.MinValue;
@@ -36,11 +29,7 @@ public class HelpTests
 		return p;
 	}
 
-	static void Tap(GamePlayer p, string name, float seconds = 1f)
-	{
-		Assert.True(p.Tap(name), name);
-		p.Wait(seconds);
-	}
+	static void Tap(GamePlayer p, string name, float seconds = 1f) { JobTestKit.Tap(p, name, seconds); }
 
 	static bool Shows(GamePlayer p, string key)
 	{

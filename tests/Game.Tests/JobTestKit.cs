@@ -1,8 +1,36 @@
+using System;
+using System.IO;
 using System.Reflection;
+using UnityEngine;
+using Xunit;
 
 // Helpers shared by the job tests.
 public static class JobTestKit
 {
+	// A temp folder of that name, emptied (not created).
+	public static string Fresh(string name)
+	{
+		string dir = Path.Combine(Path.GetTempPath(), name);
+		if (Directory.Exists(dir)) Directory.Delete(dir, true);
+		return dir;
+	}
+
+	// The server stand-in at the setting's address, keeping its records in store; disposing stops it.
+	public static IDisposable StartServer(string store)
+	{
+		return GameServerHost.Start(Resources.Load<TextAsset>("settings/server").text.Trim(), store);
+	}
+
+	// Taps the named object, which must be reachable, then runs frames for the given seconds.
+	public static void Tap(GamePlayer p, string name, float seconds)
+	{
+		Assert.True(p.Tap(name), name);
+		p.Wait(seconds);
+	}
+
+	// The money of all seasons.
+	public static int Money() { int sum = 0; foreach (int m in GameData.getInstance().moneySeason_) sum += m; return sum; }
+
 	// The text of the open dialog, or null.
 	public static string DialogText(GamePlayer p)
 	{

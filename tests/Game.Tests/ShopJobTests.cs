@@ -18,8 +18,7 @@ public class ShopJobTests : IDisposable
 	// A fresh game past the shop's first guides (unless told otherwise), then the given scene.
 	void Open(Action<GameData> setup = null, string scene = "Scene_mode01S")
 	{
-		m_Dir = Path.Combine(Path.GetTempPath(), "shop-job-test");
-		if (Directory.Exists(m_Dir)) Directory.Delete(m_Dir, true);
+		m_Dir = JobTestKit.Fresh("shop-job-test");
 		Engine.Output = m_Lines.Add;
 		m_Player = new GamePlayer(m_Dir);
 		JobTestKit.NewProcess();
@@ -31,11 +30,7 @@ public class ShopJobTests : IDisposable
 		m_Player.Wait(2f);
 	}
 
-	void Tap(string name, float seconds = 1f)
-	{
-		Assert.True(m_Player.Tap(name), name);
-		m_Player.Wait(seconds);
-	}
+	void Tap(string name, float seconds = 1f) { JobTestKit.Tap(m_Player, name, seconds); }
 
 	string DialogText() { return JobTestKit.DialogText(m_Player); }
 

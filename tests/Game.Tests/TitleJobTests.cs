@@ -9,17 +9,13 @@ using Xunit;
 public class TitleJobTests : IDisposable
 {
 	static readonly string Dir = Path.Combine(Path.GetTempPath(), "title-job-test");
+	static readonly string Store = Dir + "-store";
 	const string InfoUrl = "http://127.0.0.1:8780/info/001.html";
 	List<string> m_Out = new List<string>();
 	GamePlayer m_Player;
 
 	// no game code threw during the job
 	public void Dispose() { Assert.Empty(Engine.Errors); }
-
-	static IDisposable StartServer()
-	{
-		return GameServerHost.Start(Resources.Load<TextAsset>("settings/server").text.Trim(), Dir + "-store");
-	}
 
 	// Starts the game as a new process on the kept data folder or a fresh one; infoSeen: the info key was seen before.
 	void Start(bool fresh, bool infoSeen = false, bool debug = false)
@@ -39,13 +35,8 @@ public class TitleJobTests : IDisposable
 		m_Player.Wait(0.3f);
 	}
 
-	void Tap(string name, float seconds = 0.5f)
-	{
-		Assert.True(m_Player.Tap(name), name);
-		m_Player.Wait(seconds);
-	}
+	void Tap(string name, float seconds = 0.5f) { JobTestKit.Tap(m_Player, name, seconds); }
 
-	static int Money() { int sum = 0; foreach (int m in Data.moneySeason_) sum += m; return sum; }
 	static string ButtonText(string name) { return GameObject.Find(name).GetComponentInChildren<UnityEngine.UI.Text>().text; }
 
 	static GameData Data { get { return GameData.getInstance(); } }
@@ -54,7 +45,7 @@ public class TitleJobTests : IDisposable
 	[Fact]
 	public void StartFadesInDownloadsWithProgressBlinksAndATapLeadsToGrowing()
 	{
-		using (StartServer()) {
+		using (JobTestKit.StartServer(Store)) {
 			Start(true);
 			Assert.Equal(1f, Camera.main.GetComponent<Scene_mode_base>().getFadeAlpha());
 			HashSet<float> rates = new HashSet<float>();
@@ -92,7 +83,7 @@ public class TitleJobTests : IDisposable
 	[Fact]
 	public void ASecondStartReadsTheBundlesLocallyAndTheInfoButtonOpensThePage()
 	{
-		using (StartServer()) {
+		using (JobTestKit.StartServer(Store)) {
 			Start(true);
 			WaitForTouch();
 			Tap("・Close:有効");
@@ -112,7 +103,7 @@ public class TitleJobTests : IDisposable
 		Start(true);
 		m_Player.Wait(1.5f);
 		Assert.Equal(TextUtil.getTargetString("comm.RetryDownload"), JobTestKit.DialogText(m_Player));
-		using (StartServer()) {
+		using (JobTestKit.StartServer(Store)) {
 			Tap("・ＯＫ:有効", 2f);
 			Assert.Equal(2, Data.assetBundleList.Count);
 			Assert.Null(JobTestKit.DialogText(m_Player));
@@ -123,7 +114,7 @@ public class TitleJobTests : IDisposable
 	[Fact]
 	public void EscapeAsksToQuitNoReturnsAndYesSavesAndQuits()
 	{
-		using (StartServer()) {
+		using (JobTestKit.StartServer(Store)) {
 			Start(true, true);
 			WaitForTouch();
 			m_Player.Key("Escape");
@@ -147,7 +138,7 @@ public class TitleJobTests : IDisposable
 	[Fact]
 	public void MoreGamesAndReviewOpenTheirAddresses()
 	{
-		using (StartServer()) {
+		using (JobTestKit.StartServer(Store)) {
 			Start(true, true);
 			WaitForTouch();
 			Tap("・MoreGames:有効");
@@ -180,7 +171,7 @@ public class TitleJobTests : IDisposable
 	[Fact]
 	public void InADebugBuildTiltShowsTheDebugButtonsAndEachDoesWhatItSays()
 	{
-		using (StartServer()) {
+		using (JobTestKit.StartServer(Store)) {
 			Start(true, true, true);
 			WaitForTouch();
 			Assert.Null(GameObject.Find("bt_Add_NP"));
@@ -188,9 +179,9 @@ public class TitleJobTests : IDisposable
 			Tap("bt_Before_Comp");
 			Assert.True(Data.bornFlagAtIndex(1) == 0 && Data.bornFlagAtIndex(Const.INSECT_MAX) == 1);
 			Assert.True(Data.cropFlagAtINdex(3) == 222 && Data.getItemFlagAtIndex(159) == 1 && Data.gameFlagAtIndex(4) == 0);
-			int money = Money();
+			int money = JobTestKit.Money();
 			Tap("bt_Before_Comp_Money");
-			Assert.True(Data.growStep == 18 && Data.gameFlagAtIndex(4) == 1 && Money() == money + 200000);
+			Assert.True(Data.growStep == 18 && Data.gameFlagAtIndex(4) == 1 && JobTestKit.Money() == money + 200000);
 			Tap("bt_Add_NP");
 			FieldInfo rare = typeof(GameData).GetField("m_RareRate", BindingFlags.NonPublic | BindingFlags.Instance);
 			Tap("bt_Rare_Up");
@@ -208,14 +199,14 @@ public class TitleJobTests : IDisposable
 			Assert.Null(GameObject.Find("bt_Add_NP"));
 			// the money buttons saved
 			Start(false);
-			Assert.Equal(money + 400000, Money());
+			Assert.Equal(money + 400000, JobTestKit.Money());
 		}
 	}
 
 	[Fact]
 	public void DialogTestWalksEveryDialogOfTheTable()
 	{
-		using (StartServer()) {
+		using (JobTestKit.StartServer(Store)) {
 			Start(true, true, true);
 			WaitForTouch();
 			m_Player.Tilt();
