@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using UnityEngine;
 using Xunit;
 
 // Helpers shared by the job tests.
@@ -18,7 +17,7 @@ public static class JobTestKit
 	// The server stand-in at the setting's address, keeping its records in store; disposing stops it.
 	public static IDisposable StartServer(string store)
 	{
-		return GameServerHost.Start(Resources.Load<TextAsset>("settings/server").text.Trim(), store);
+		return GameServerHost.Start(GameData.stfGetServerUrl(), store);
 	}
 
 	// Taps the named object, which must be reachable, then runs frames for the given seconds.

@@ -161,7 +161,7 @@ public class ShopJobTests : IDisposable
 	[Fact]
 	public void AWallpaperIsPreviewedBoughtIntoTheGalleryAndSavedAgain()
 	{
-		using (GameServerHost.Start(Resources.Load<TextAsset>("settings/server").text.Trim(), Path.Combine(Path.GetTempPath(), "shop-job-store"))) {
+		using (JobTestKit.StartServer(Path.Combine(Path.GetTempPath(), "shop-job-store"))) {
 			Open(d => d.moneySeason_[1] = 150);
 			PreviewSecondWallpaper();
 			Tap("・購入:有効");
