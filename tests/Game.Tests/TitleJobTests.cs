@@ -10,7 +10,6 @@ public class TitleJobTests : IDisposable
 {
 	static readonly string Dir = Path.Combine(Path.GetTempPath(), "title-job-test");
 	static readonly string Store = Dir + "-store";
-	const string InfoUrl = "http://127.0.0.1:8780/info/001.html";
 	List<string> m_Out = new List<string>();
 	GamePlayer m_Player;
 
@@ -40,6 +39,8 @@ public class TitleJobTests : IDisposable
 	static string ButtonText(string name) { return GameObject.Find(name).GetComponentInChildren<UnityEngine.UI.Text>().text; }
 
 	static GameData Data { get { return GameData.getInstance(); } }
+	// the info page the server's record names, under the address of the setting
+	static string InfoUrl { get { return GameData.stfGetServerUrl() + "info/001.html"; } }
 	static bool Shown(string name) { GameObject o = GameObject.Find(name); return o != null && o.GetComponent<Renderer>().enabled; }
 
 	[Fact]
