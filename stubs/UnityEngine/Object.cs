@@ -202,9 +202,7 @@ namespace UnityEngine
 		public bool enabled = true;
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal IEnumerator m_Routine;
 		internal MonoBehaviour m_Owner;

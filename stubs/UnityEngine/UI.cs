@@ -31,13 +31,9 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.UI
 {
-	public class Graphic : Behaviour
+	public class Text : Behaviour
 	{
 		public Color color = Color.white;
-	}
-
-	public class Text : Graphic
-	{
 		public string text = "";
 		public int fontSize = 14;
 		public TextAnchor alignment;
