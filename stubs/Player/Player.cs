@@ -1,5 +1,4 @@
-// Stand-in of the Unity player: builds each scene's "Main Camera" from the table below, runs frames at
-// 60 a second of real time, and acts on typed commands as a finger, the back key or the OS would.
+// Stand-in of the Unity player: builds each scene's Main Camera (table below), runs frames, acts on typed commands.
 using System;
 using System.Collections.Generic;
 using System.IO;

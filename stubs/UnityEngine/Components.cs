@@ -1,5 +1,4 @@
-// Stand-in of Unity's built-in components: meshes and renderers (state only, nothing is drawn),
-// text, canvas, camera, audio, colliders and physics raycasts.
+// Stand-in of Unity's built-in components: renderers, meshes, text, canvas, camera, audio, colliders, raycasts.
 using System;
 using System.Collections.Generic;
 
