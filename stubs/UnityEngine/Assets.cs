@@ -109,7 +109,6 @@ namespace UnityEngine
 		Vector3[] m_Vertices = new Vector3[0];
 		public Vector3[] vertices { get { return (Vector3[])m_Vertices.Clone(); } set { m_Vertices = (Vector3[])value.Clone(); } }
 		public Vector2[] uv = new Vector2[0];
-		public Vector3[] normals = new Vector3[0];
 		public Color[] colors = new Color[0];
 		public int[] triangles = new int[0];
 		public Bounds bounds;
@@ -124,11 +123,8 @@ namespace UnityEngine
 			}
 			bounds = new Bounds((lo + hi) * 0.5f, hi - lo);
 		}
-		public void RecalculateNormals()
-		{
-			normals = new Vector3[m_Vertices.Length];
-			for (int i = 0; i < normals.Length; i++) normals[i] = new Vector3(0, 0, -1);
-		}
+		// Nothing is lit: no normals are kept.
+		public void RecalculateNormals() { }
 		public void Clear() { m_Vertices = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
 		internal override Object CloneAsset()
 		{
