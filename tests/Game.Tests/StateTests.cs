@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,7 +9,7 @@ public class StateTests
 {
 	static GameData NewGame()
 	{
-		typeof(GameData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		JobTestKit.NewProcess();
 		return GameData.getInstance();
 	}
 
