@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -18,16 +17,8 @@ public class AssetBundleManagerTests
 		GameData.getInstance().assetBundleList.Clear();
 		AssetBundleManager manager = new GameObject("Main Camera").AddComponent<AssetBundleManager>();
 		manager.LoadStart();
-		Run(manager);
+		JobTestKit.RunUntil(() => manager.IsEnd() || manager.IsWaitRetry() || manager.IsStorageError());
 		return manager;
-	}
-
-	static void Run(AssetBundleManager m)
-	{
-		for (int i = 0; i < 1000 && !m.IsEnd() && !m.IsWaitRetry() && !m.IsStorageError(); i++) {
-			Engine.Frame(1f / 60f);
-			Thread.Sleep(5);
-		}
 	}
 
 	static void Clean()

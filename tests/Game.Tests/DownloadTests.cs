@@ -7,21 +7,12 @@ using Xunit;
 // Downloads from the server stand-in: the version list, the info record and the user id.
 public class DownloadTests
 {
-	// Runs frames until done() holds (10 s at most).
-	static void RunUntil(Func<bool> done)
-	{
-		for (int i = 0; i < 1000 && !done(); i++) {
-			Engine.Frame(1f / 60f);
-			Thread.Sleep(10);
-		}
-	}
-
 	static InfoDataLoder LoadInfo()
 	{
 		new GamePlayer(JobTestKit.Fresh("download-test-player"));
 		InfoDataLoder loader = new GameObject("Main Camera").AddComponent<InfoDataLoder>();
 		loader.startLoadInfo();
-		RunUntil(loader.isLoded);
+		JobTestKit.RunUntil(loader.isLoded);
 		return loader;
 	}
 
@@ -69,7 +60,7 @@ public class DownloadTests
 			InfoDataLoder host = LoadInfo();
 			string id = null;
 			new CreateUserService().StartCreateUserBgs(host, x => id = x, x => id = "error " + x);
-			RunUntil(() => id != null);
+			JobTestKit.RunUntil(() => id != null);
 			Assert.DoesNotContain("error", id);
 			Assert.Equal(id, CreateUserService.ReadUserId());
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using Xunit;
 
 // Helpers shared by the job tests.
@@ -25,6 +26,15 @@ public static class JobTestKit
 	{
 		Assert.True(p.Tap(name), name);
 		p.Wait(seconds);
+	}
+
+	// Runs frames until done() holds (10 s at most).
+	public static void RunUntil(Func<bool> done)
+	{
+		for (int i = 0; i < 1000 && !done(); i++) {
+			UnityEngine.Engine.Frame(1f / 60f);
+			Thread.Sleep(10);
+		}
 	}
 
 	// The money of all seasons.
