@@ -164,7 +164,6 @@ namespace UnityEngine
 		}
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static Object Load(string path, Type type)
 		{
 			foreach (string file in Files(path)) {
@@ -176,7 +175,7 @@ namespace UnityEngine
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
 			List<T> list = new List<T>();
-			T one = Load<T>(path);
+			T one = (T)Load(path, typeof(T));
 			if (one != null) list.Add(one);
 			return list.ToArray();
 		}

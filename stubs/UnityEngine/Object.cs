@@ -49,7 +49,6 @@ namespace UnityEngine
 		internal virtual Object CloneAsset() { Object o = (Object)MemberwiseClone(); return o; }
 
 		public static void Destroy(Object obj) { if (Alive(obj)) Engine.QueueDestroy(obj); }
-		public static void Destroy(Object obj, float t) { Destroy(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj as GameObject;

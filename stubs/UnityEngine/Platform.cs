@@ -91,19 +91,17 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Values[key] = "i" + value; }
 		public static void SetFloat(string key, float value) { Values[key] = "f" + value.ToString("R", System.Globalization.CultureInfo.InvariantCulture); }
 		public static void SetString(string key, string value) { Values[key] = "s" + value; }
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue)
+		public static int GetInt(string key)
 		{
 			string v;
 			int r;
-			return Values.TryGetValue(key, out v) && v[0] == 'i' && int.TryParse(v.Substring(1), out r) ? r : defaultValue;
+			return Values.TryGetValue(key, out v) && v[0] == 'i' && int.TryParse(v.Substring(1), out r) ? r : 0;
 		}
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue)
+		public static float GetFloat(string key)
 		{
 			string v;
 			float r;
-			return Values.TryGetValue(key, out v) && v[0] == 'f' && float.TryParse(v.Substring(1), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out r) ? r : defaultValue;
+			return Values.TryGetValue(key, out v) && v[0] == 'f' && float.TryParse(v.Substring(1), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out r) ? r : 0f;
 		}
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue)
