@@ -1,4 +1,4 @@
-// Stand-in of Unity's WWW: loads file:// and http:// addresses in the background (GET, or POST of a form or bytes).
+// Stand-in of Unity's WWW: loads file:// and http:// addresses in the background (GET, or POST of a form).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,7 +28,6 @@ namespace UnityEngine
 
 		public WWW(string url) : this(url, (HttpContent)null) { }
 		public WWW(string url, WWWForm form) : this(url, form.Content()) { }
-		public WWW(string url, byte[] postData) : this(url, new ByteArrayContent(postData)) { }
 
 		WWW(string url, HttpContent post)
 		{
