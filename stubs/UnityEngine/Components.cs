@@ -34,8 +34,8 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextAlignment { Left, Center, Right }
+	public enum TextAnchor { UpperLeft, MiddleCenter }
+	public enum TextAlignment { Center }
 
 	public class TextMesh : Component
 	{
@@ -49,7 +49,7 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+	public enum RenderMode { WorldSpace }
 
 	public class Canvas : Behaviour
 	{

@@ -17,7 +17,7 @@ namespace UnityEngine
 		internal static void Reset() { deltaTime = 0; time = 0; s_Start = DateTime.Now; }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13, Menu = 319 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Input
 	{
@@ -42,7 +42,7 @@ namespace UnityEngine
 		internal static void Reset() { EndFrame(); s_Held = false; mousePosition = Vector3.zero; acceleration = new Vector3(0, 0, -1); }
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+	public enum ScreenOrientation { Portrait, PortraitUpsideDown }
 
 	public static class Screen
 	{
@@ -51,7 +51,7 @@ namespace UnityEngine
 		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
 	}
 
-	public enum SystemLanguage { Japanese, English, Unknown }
+	public enum SystemLanguage { Japanese, English }
 
 	public static class Application
 	{
