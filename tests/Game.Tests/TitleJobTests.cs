@@ -103,6 +103,8 @@ public class TitleJobTests : IDisposable
 	{
 		Start(true);
 		m_Player.Wait(1.5f);
+		// a slow machine: the dialog may still be opening
+		for (int i = 0; i < 300 && m_Player.ScreenPointOf("・ＯＫ:有効") == null; i++) m_Player.Frame();
 		Assert.Equal(TextUtil.getTargetString("comm.RetryDownload"), JobTestKit.DialogText(m_Player));
 		using (JobTestKit.StartServer(Store)) {
 			Tap("・ＯＫ:有効", 2f);
