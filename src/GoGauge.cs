@@ -7,7 +7,7 @@ using UnityEngine;
 public class GoGauge : MonoBehaviour
 {
 	// 満タンの長さ
-	public const int GAUGE_MAX = 156;
+	private const int GAUGE_MAX = 156;
 
 	public int nowValue;
 

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 public class MotionTimer : MonoBehaviour{
 	
-	public const float FRAMES_PER_SECOND = 30.0f;
+	private const float FRAMES_PER_SECOND = 30.0f;
 	
 	// Slots of the registered values; MotionValue.index is the slot (null when free).
 	static List<MotionValue> entries = new List<MotionValue>();
