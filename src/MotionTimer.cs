@@ -51,7 +51,6 @@ public class MotionTimer : MonoBehaviour{
 			if(value == null){
 				continue;
 			}
-			value.timeBuf += Time.deltaTime;
 			value.framePosition += Time.deltaTime * FRAMES_PER_SECOND;
 			if(value.framePosition >= value.maxPositon){
 				if(value.loopFlg && value.maxPositon > value.minPositon){
