@@ -79,13 +79,12 @@ public class Scene_title_MouseClick : MonoBehaviour {
 	// The pressed look: ":選択" in place of ":有効" until Scene_title resets it.
 	private void showSelected(string buttonName) {
 		SoundUtil.soundPlayOnShotNamekoSE(2);
-		GameObject.Find(buttonName + ":有効").GetComponent<Renderer>().enabled = false;
-		GameObject.Find(buttonName + ":選択").GetComponent<Renderer>().enabled = true;
+		setButtonSelected(buttonName, true);
 	}
 
-	private void setButtonEnabled(string buttonName) {
-		GameObject.Find(buttonName + ":有効").GetComponent<Renderer>().enabled = true;
-		GameObject.Find(buttonName + ":選択").GetComponent<Renderer>().enabled = false;
+	private void setButtonSelected(string buttonName, bool selected) {
+		GameObject.Find(buttonName + ":有効").GetComponent<Renderer>().enabled = !selected;
+		GameObject.Find(buttonName + ":選択").GetComponent<Renderer>().enabled = selected;
 	}
 
 	public void setUseButton(bool use) {
@@ -93,11 +92,11 @@ public class Scene_title_MouseClick : MonoBehaviour {
 	}
 
 	public void resetMoreGamesEnabled() {
-		setButtonEnabled("・MoreGames");
+		setButtonSelected("・MoreGames", false);
 	}
 
 	public void resetReviewEnabled() {
-		setButtonEnabled("・Review");
+		setButtonSelected("・Review", false);
 	}
 
 	/// <summary>
