@@ -42,14 +42,12 @@ public class BgsInputParts
 
 	public StructBgsUidAndPassword CreateUidAndPassword()
 	{
-		StructBgsUidAndPassword uidAndPw = new StructBgsUidAndPassword();
-		uidAndPw.id1 = m_Fields[0].text;
-		uidAndPw.id2 = m_Fields[1].text;
-		uidAndPw.id3 = m_Fields[2].text;
-		uidAndPw.pass1 = m_Fields[3].text;
-		uidAndPw.pass2 = m_Fields[4].text;
-		uidAndPw.pass3 = m_Fields[5].text;
-		return uidAndPw;
+		string[] parts = new string[m_Fields.Length];
+		for (int i = 0; i < parts.Length; i++)
+		{
+			parts[i] = m_Fields[i].text;
+		}
+		return StructBgsUidAndPassword.create(parts);
 	}
 
 	public void Destroy()

@@ -46,14 +46,7 @@ public class CreateUserService
 		if ( 6 != parts.Length ) {
 			return	null;
 		}
-		StructBgsUidAndPassword	uidAndPw	= new StructBgsUidAndPassword();
-		uidAndPw.id1	= parts[0];
-		uidAndPw.id2	= parts[1];
-		uidAndPw.id3	= parts[2];
-		uidAndPw.pass1	= parts[3];
-		uidAndPw.pass2	= parts[4];
-		uidAndPw.pass3	= parts[5];
-		return	uidAndPw;
+		return	StructBgsUidAndPassword.create( parts );
 	}
 
 	/**
