@@ -16,7 +16,6 @@ public class ProgressBarController
 	{
 		m_Frame = i_Body.transform.Find("・プログレス枠").gameObject;
 		m_Bar = i_Body.transform.Find("・プログレスバー").gameObject;
-		m_fRate = 0f;
 		Show(false, true);
 	}
 
