@@ -8,13 +8,13 @@ using UnityEngine;
 /// </summary>
 public class Scene_mode02 : MonoBehaviour {
 	private const int PAGE_ITEM_NUM = 6;
+	private const int PAGE_MAX = (Const.INSECT_MAX + PAGE_ITEM_NUM - 1) / PAGE_ITEM_NUM;
 
 	private Hashtable spriteHt;
 	private SceneWorkUtil sceneWork;
 	private GameData gameData;
 
 	private int pageNow;									// 現在ページ（0〜）
-	private int pageMax;
 	private int compStep;									// コンプリート演出 0:なし 1:コンプリート 2:バナー 3:終了
 	private bool startTutorialFlg;							// フェードイン後に解説の案内を出す
 	private bool backKeyWait;								// 戻るキーが離れるのを待つ
@@ -55,7 +55,6 @@ public class Scene_mode02 : MonoBehaviour {
 		sceneWork.appliesHierarchy(nodeObjectArray);
 
 		pageActive = new bool[PAGE_ITEM_NUM];
-		pageMax = (Const.INSECT_MAX + PAGE_ITEM_NUM - 1) / PAGE_ITEM_NUM;
 		pageNow = 0;
 		compStep = 0;
 		backKeyWait = false;
@@ -125,7 +124,7 @@ public class Scene_mode02 : MonoBehaviour {
 
 		// ページ送り（端で一周）
 		if (leftArrowFlg || rightArrowFlg) {
-			pageNow = (pageNow + (rightArrowFlg ? 1 : pageMax - 1)) % pageMax;
+			pageNow = (pageNow + (rightArrowFlg ? 1 : PAGE_MAX - 1)) % PAGE_MAX;
 			leftArrowFlg = false;
 			rightArrowFlg = false;
 			updatePageNow();
