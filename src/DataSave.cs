@@ -1087,7 +1087,8 @@ public class DataSave
 		m_bornFlg = gameData.bornFlag;					// ゲーム内での各種フィルムフラグ
 		m_itemFlg = gameData.itemFlag;					// ゲーム内での各種フィルムフラグ
 		m_cropFlg = gameData.cropFlag;					// ゲーム内での各種フィルムフラグ
-		// The rest of what createSave writes (season, keep, backup), so a later save keeps them.
+		// init() reloads every field createSave writes, those above too, so a later save also keeps
+		// season, keep and backup.
 		init();
 	}
 
