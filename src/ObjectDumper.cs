@@ -3,7 +3,7 @@ using System.Collections;
 using System.Text;
 
 /// <summary>
-/// Writes a nested table as indented "key : value" lines (lists joined with ", ").
+/// Writes a nested table as indented "key : value" lines (each list item followed by ", ").
 /// </summary>
 public static class ObjectDumper{
 	
