@@ -22,6 +22,7 @@ public abstract class AssetBundleLoader_Base
 
 	private ENUM_CLASS_TYPE		m_eClassType;
 	private string				m_FileName;
+	private string				m_ServerUrl;
 	private WWW					m_WWW;
 	private float				m_fProgress;
 	private bool				m_bLoadServer;
@@ -37,8 +38,12 @@ public abstract class AssetBundleLoader_Base
 	protected abstract ENUM_LOAD_STATE prtUpdateLoadLocalFile();
 	protected abstract ENUM_LOAD_STATE prtUpdateLoadServerFile();
 
+	/**
+	 * サーバーファイルのURLを構築する. アドレスは設定 settings/server から.
+	 */
 	protected void prtInitialize( string i_FileName ) {
 		m_FileName	= i_FileName;
+		m_ServerUrl	= GameData.stfGetServerUrl() + "assetbundle/" + i_FileName;
 	}
 
 	protected string	prtGetFileName() { return m_FileName; }
@@ -64,8 +69,7 @@ public abstract class AssetBundleLoader_Base
 
 	private void prvStartWWW() {
 		if ( m_bLoadServer ) {
-			// アドレスは設定 settings/server から
-			m_WWW	= new WWW( GameData.stfGetServerUrl() + "assetbundle/" + m_FileName );
+			m_WWW	= new WWW( m_ServerUrl );
 		} else {
 			m_WWW	= new WWW( "file://" + GameData.stfGetAssetBundleLocalStoragePath( true ) + m_FileName );
 		}
