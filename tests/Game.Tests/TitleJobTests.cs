@@ -53,7 +53,7 @@ public class TitleJobTests : IDisposable
 			string text = null;
 			for (int i = 0; i < 600 && Data.assetBundleList.Count < 2; i++) {
 				m_Player.Frame();
-				if (Shown("・プログレスバー")) rates.Add(GameObject.Find("・プログレスバー").transform.localScale.x);
+				if (Shown("・プログレス")) rates.Add(GameObject.Find("・プログレスバー").transform.localScale.x);
 				text = JobTestKit.DialogText(m_Player) ?? text;
 			}
 			Assert.Equal(2, Data.assetBundleList.Count);
