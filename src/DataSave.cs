@@ -363,6 +363,7 @@ public class DataSave
 		else
 		{
 			RaLogUtil.debugLog("SaveData1 load err & try SaveData2 load");
+			saveDataArray.Clear();
 
 			if(FileIo.ext_load("SaveData2", saveDataArray) == true)
 			{

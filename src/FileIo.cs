@@ -143,12 +143,9 @@ public static class FileIo{
 			}
 			parseString = value.Split(',');
 			
-			// If the header count is larger than the number of stored fields, the index runs past
-			// parseString and throws IndexOutOfRangeException, which is not caught here.
 			count = (int)lists_header[7];
 			for(i=0;i<count;i++){
-				// Entries are appended, so the caller's list should be empty. Otherwise the sum
-				// and CRC also cover its old contents, and the check fails.
+				// Entries are appended, so the caller's list must be empty.
 				Lists.Add(uint.Parse(parseString[i]));
 			}
 			
@@ -158,6 +155,9 @@ public static class FileIo{
 		}catch(EndOfStreamException){
 			ret = false;
 		}catch(FileNotFoundException){
+			ret = false;
+		}catch(System.IndexOutOfRangeException){
+			// a header or data cut short
 			ret = false;
 		}
 		

@@ -165,10 +165,16 @@ public class TitleJobTests : IDisposable
 		Application.LoadLevel("Scene_titleS");
 		m_Player.Wait(0.2f);
 		Assert.Equal(5, Data.money);
-		PlayerPrefs.DeleteKey("SaveData1_h");
-		PlayerPrefs.Save();
-		Start(false);
-		Assert.Equal(4321, Data.money);
+		// slot 1 with a wrong checksum, cut short or without its header: the game goes on from slot 2
+		string data = PlayerPrefs.GetString("SaveData1_d");
+		string[] words = data.Split(',');
+		words[0] = (uint.Parse(words[0]) ^ 1).ToString();
+		foreach (string slot1 in new[] { string.Join(",", words), data.Substring(0, data.LastIndexOf(',')), null }) {
+			if (slot1 == null) PlayerPrefs.DeleteKey("SaveData1_h"); else PlayerPrefs.SetString("SaveData1_d", slot1);
+			PlayerPrefs.Save();
+			Start(false);
+			Assert.Equal(4321, Data.money);
+		}
 	}
 
 	[Fact]
