@@ -5,8 +5,11 @@ using UnityEngine;
 using Xunit;
 
 // The help screen (Scene_mode03): how-to pages, links, backup save and restore on the server stand-in.
-public class HelpTests
+public class HelpTests : IDisposable
 {
+	// no game code threw during the job
+	public void Dispose() { Assert.Empty(Engine.Errors); }
+
 	static readonly string[] Fields = { "BgsId1", "BgsId2", "BgsId3", "BgsPass1", "BgsPass2", "BgsPass3" };
 	List<string> m_Out = new List<string>();
 	string m_Store;
@@ -21,9 +24,7 @@ public class HelpTests
 	{
 		GamePlayer p = new GamePlayer(JobTestKit.Fresh("help-test-player"));
 		Engine.Output = m_Out.Add;
-		// The game state outlives a player: no earlier save or restore.
-		GameData.getInstance().lastServerBackUp = DateTime.MinValue;
-		GameData.getInstance().isBgsRestored = 0;
+		JobTestKit.NewProcess();
 		Engine.BuildLevel("Scene_mode03S");
 		p.Wait(1.5f);
 		return p;
