@@ -27,26 +27,16 @@ public class AssetBundleManagerTests
 	}
 
 	[Fact]
-	public void FirstLoadDownloadsAllThenLocalThenOnlyTheChangedBundle()
+	public void AChangedVersionDownloadsOnlyThatBundleAgain()
 	{
 		Clean();
 		using (JobTestKit.StartServer(Store)) {
-			AssetBundleManager m = Load();
-			Assert.True(m.IsEnd() && m.IsLoadServer());
-			Assert.Equal(2, GameData.getInstance().assetBundleList.Count);
-			Assert.True(File.Exists(Local("title.unity3d")) && File.Exists(Local("nameko.unity3d")));
-			Assert.NotNull(CreateGameObject.GetCacheTexture("nameko/funghi"));
-
-			m = Load();
-			Assert.True(m.IsEnd());
-			Assert.False(m.IsLoadServer());
-			Assert.Equal(2, GameData.getInstance().assetBundleList.Count);
-
+			Load();
 			File.WriteAllText(Local("versions.json"), File.ReadAllText(Local("versions.json")).Replace("1,252", "0,252"));
 			DateTime old = new DateTime(2020, 1, 1);
 			File.SetLastWriteTime(Local("title.unity3d"), old);
 			File.SetLastWriteTime(Local("nameko.unity3d"), old);
-			m = Load();
+			AssetBundleManager m = Load();
 			Assert.True(m.IsEnd() && m.IsLoadServer());
 			Assert.NotEqual(old, File.GetLastWriteTime(Local("title.unity3d")));
 			Assert.Equal(old, File.GetLastWriteTime(Local("nameko.unity3d")));

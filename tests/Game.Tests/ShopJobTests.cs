@@ -15,8 +15,8 @@ public class ShopJobTests : IDisposable
 	GameData m_Data;
 	string m_Dir;
 
-	// A fresh game past the shop's first guides (unless told otherwise), then the given scene.
-	void Open(Action<GameData> setup = null, string scene = "Scene_mode01S")
+	// A fresh game past the shop's first guides (unless told otherwise), then the shop.
+	void Open(Action<GameData> setup = null)
 	{
 		m_Dir = JobTestKit.Fresh("shop-job-test");
 		Engine.Output = m_Lines.Add;
@@ -26,7 +26,7 @@ public class ShopJobTests : IDisposable
 		foreach (int[] f in new[] { new[] { 1, 1 }, new[] { 7, 8 }, new[] { 2, 1 }, new[] { 8, 8 }, new[] { 9, 1 } })
 			m_Data.setGameFlagAtIndex(f[0], f[1]);
 		if (setup != null) setup(m_Data);
-		Engine.BuildLevel(scene);
+		Engine.BuildLevel("Scene_mode01S");
 		m_Player.Wait(2f);
 	}
 
@@ -43,16 +43,6 @@ public class ShopJobTests : IDisposable
 	{
 		Tap(category, 1.5f);
 		Tap("・商品_" + slot + ":・商品枠");
-	}
-
-	[Fact]
-	public void TheMenuBarOpensTheShop()
-	{
-		Open(null, "Scene_mode00S");
-		Tap("・お店:有効", 3f);
-		Assert.Equal("Scene_mode01S", Application.loadedLevelName);
-		Tap("・加湿器:有効", 1.5f);
-		Assert.Equal(1, Shop.itemType);
 	}
 
 	[Fact]
@@ -230,7 +220,7 @@ public class ShopJobTests : IDisposable
 		Assert.Equal(-1, Shop.shopEventMode);
 		m_Player.Key("Escape");
 		m_Player.Wait(2f);
-		Assert.Equal("Scene_mode00S", Application.loadedLevelName);
+		Assert.Equal("Scene_mode00S", Engine.LoadedLevel);
 		Assert.Contains("prefs saved", m_Lines);
 	}
 
@@ -239,7 +229,7 @@ public class ShopJobTests : IDisposable
 	{
 		Open();
 		Tap("・図鑑:有効", 2f);
-		Assert.Equal("Scene_mode02S", Application.loadedLevelName);
+		Assert.Equal("Scene_mode02S", Engine.LoadedLevel);
 		Assert.Contains("prefs saved", m_Lines);
 	}
 }

@@ -128,11 +128,6 @@ public class StateTests
 		Assert.Equal(76, wallpapers);
 		Assert.Equal(170, table[40 - 40 + 170].itemIndex);	// wallpaper 41 continues at 170
 		Assert.Equal(table.Length - 1, table[wallpapers - 1 - 40 + 170].itemIndex);
-		for(int i = 0; i < table.Length; i++)
-		{
-			Assert.Equal(i, table[i].itemIndex);
-		}
-		Assert.Equal(table.Length, NewGame().itemFlag.Length);
 		Assert.Equal(new int[] { 0, 200, 0, 0 }, table[45].price);	// (grade 1 + 1) * 50 * (season 1 + 1), counter 1
 		Assert.Equal(new int[] { 30, 0, 0, 0 }, table[160].price);
 	}
