@@ -62,7 +62,6 @@ public class GamePlayer
 		}
 		if (scene == "Scene_mode02S") new GameObject("textGui").AddComponent<TextMesh>();
 		GameObject cam = new GameObject("Main Camera");
-		cam.tag = "MainCamera";
 		cam.transform.position = CameraPosition;
 		cam.SetActive(false);
 		foreach (Type t in types) cam.AddComponent(t);

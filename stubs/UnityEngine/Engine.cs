@@ -121,7 +121,6 @@ namespace UnityEngine
 			GameObject dst = new GameObject(src.name);
 			s_BuildingAsset = wasAsset;
 			dst.m_ActiveSelf = src.m_ActiveSelf;
-			dst.tag = src.tag;
 			if (src.transform is RectTransform) dst.AddComponent<RectTransform>();
 			map[src] = dst;
 			map[src.transform] = dst.transform;

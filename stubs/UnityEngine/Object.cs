@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -44,7 +43,6 @@ namespace UnityEngine
 			t.rotation = rotation;
 			return o;
 		}
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
 		internal virtual Object CloneAsset() { Object o = (Object)MemberwiseClone(); return o; }
 
@@ -94,7 +92,6 @@ namespace UnityEngine
 		{
 			get { return m_ActiveSelf && (m_Transform.m_Parent == null || m_Transform.m_Parent.gameObject.activeInHierarchy); }
 		}
-		public string tag { get; set; }
 
 		public void SetActive(bool value)
 		{
@@ -182,7 +179,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject.m_Transform; } }
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
-		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
@@ -221,11 +217,6 @@ namespace UnityEngine
 			c.m_Owner = this;
 			Engine.StartCoroutine(c);
 			return c;
-		}
-		public void Invoke(string methodName, float time)
-		{
-			MethodInfo m = Engine.FindMethod(GetType(), methodName);
-			if (m != null) m.Invoke(this, null);
 		}
 	}
 

@@ -58,7 +58,6 @@ namespace UnityEngine
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-data");
 		public static string temporaryCachePath = Path.Combine(Path.GetTempPath(), "game-cache");
 		public static SystemLanguage systemLanguage = SystemLanguage.Japanese;
-		public static string loadedLevelName { get { return Engine.LoadedLevel; } }
 		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
 		public static void OpenURL(string url) { Engine.Print("open url: " + url); }
 		public static void Quit() { Engine.Quit(); }

@@ -129,7 +129,7 @@ public class CollectionJobTests : IDisposable
 	{
 		Open();
 		Tap("・お店:有効", 1f);
-		Assert.Equal("Scene_mode01S", Application.loadedLevelName);
+		Assert.Equal("Scene_mode01S", Engine.LoadedLevel);
 		Assert.Contains("prefs saved", m_Lines);
 		Application.LoadLevel("Scene_mode02S");
 		m_Player.Wait(1.5f);
@@ -139,10 +139,10 @@ public class CollectionJobTests : IDisposable
 		m_Player.Key("Escape");
 		m_Player.Wait(0.5f);
 		Assert.False(Scene.detailFlg);
-		Assert.Equal("Scene_mode02S", Application.loadedLevelName);
+		Assert.Equal("Scene_mode02S", Engine.LoadedLevel);
 		m_Player.Key("Escape");
 		m_Player.Wait(1f);
-		Assert.Equal("Scene_mode00S", Application.loadedLevelName);
+		Assert.Equal("Scene_mode00S", Engine.LoadedLevel);
 		Assert.Contains("prefs saved", m_Lines);
 	}
 }

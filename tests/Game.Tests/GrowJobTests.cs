@@ -97,7 +97,7 @@ public class GrowJobTests : IDisposable
 		Assert.Equal(4u, m_Data.newSpeciesDiscoverIndex);
 		Assert.True(m_Player.Tap("新種発見"));
 		m_Player.Wait(1.5f);
-		Assert.Equal("Scene_mode02S", Application.loadedLevelName);
+		Assert.Equal("Scene_mode02S", Engine.LoadedLevel);
 	}
 
 	[Fact]
@@ -139,7 +139,7 @@ public class GrowJobTests : IDisposable
 		m_Player.Tap("※なめこ_05");
 		m_Player.Tap("・お店:有効");
 		m_Player.Wait(1.5f);
-		Assert.Equal("Scene_mode01S", Application.loadedLevelName);
+		Assert.Equal("Scene_mode01S", Engine.LoadedLevel);
 		Assert.Equal(1, m_Data.cropFlagAtINdex(3));
 		Assert.Equal(0, Slot(4).type);
 		Assert.Contains("prefs saved", m_Lines);
@@ -151,7 +151,7 @@ public class GrowJobTests : IDisposable
 		StartGrowing();
 		m_Player.Key("Escape");
 		m_Player.Wait(1.5f);
-		Assert.Equal("Scene_titleS", Application.loadedLevelName);
+		Assert.Equal("Scene_titleS", Engine.LoadedLevel);
 	}
 
 	[Fact]
