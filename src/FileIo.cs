@@ -47,8 +47,7 @@ public static class FileIo{
 			for(i=0;i<count;i++){
 				value = value + lists_header[i].ToString() + ",";
 			}
-			// For an empty list the data string is empty, and ext_load then treats it as a failed
-			// load.
+			// For an empty list the data string is empty, and ext_load reads the count of zero.
 			value = value.TrimEnd(',');
 			PlayerPrefs.SetString(fileName_header, value);
 			
@@ -138,7 +137,7 @@ public static class FileIo{
 			
 			execStep = "Load Data.";
 			value = PlayerPrefs.GetString(fileName_data, string.Empty);
-			if( value == ""){
+			if( value == "" && lists_header[7] != 0){
 				throw new FileLoadException();
 			}
 			parseString = value.Split(',');
@@ -158,6 +157,9 @@ public static class FileIo{
 			ret = false;
 		}catch(System.IndexOutOfRangeException){
 			// a header or data cut short
+			ret = false;
+		}catch(System.FormatException){
+			// a field that is not a number
 			ret = false;
 		}
 		
@@ -191,9 +193,8 @@ public static class FileIo{
 		byte[] gameData_save_magic_number = System.Text.Encoding.Unicode.GetBytes(GAME_DATA_SAVE_MAGIC_NUMBER);
 		
 		for(int i=0;i<8;i++){
-			// Only the first byte of each word is bounds-checked. A buffer whose length is not a
-			// multiple of 4 can pass this check, and getBytesToUint then reads past the end.
-			if(bytes.Length <= i*4){
+			// A word is read only when all four of its bytes are there.
+			if(bytes.Length < i*4+4){
 				return false;
 			}
 			lists_header[i] = getBytesToUint( bytes, i*4 );
@@ -206,7 +207,7 @@ public static class FileIo{
 		int start_pos = 32;
 		// Entries start right after the 8-word, 32-byte header.
 		for(int i=0;i<count;i++){
-			if(bytes.Length <= start_pos+i*4){
+			if(bytes.Length < start_pos+i*4+4){
 				return false;
 			}
 			lists.Add(getBytesToUint(bytes, start_pos+i*4));
@@ -319,9 +320,7 @@ public static class FileIo{
 				lists_header[ i ] = ( uint )reader.ReadInt32();
 			}
 			
-			// PeekChar decodes a character and does not read a raw byte. Data that is not valid in
-			// the reader's encoding can throw here instead of ending the loop.
-			while ( reader.PeekChar() != -1 ) {
+			while ( reader.BaseStream.Position < reader.BaseStream.Length ) {
 				uint tmp = ( uint )reader.ReadInt32();
 				Lists.Add( tmp );
 				++i;
@@ -462,7 +461,7 @@ public static class FileIo{
 			// Other I/O errors propagate to the caller.
 			reader = new BinaryReader( File.Open( path, FileMode.Open ) );
 			
-			while ( reader.PeekChar() != -1 ) {
+			while ( reader.BaseStream.Position < reader.BaseStream.Length ) {
 				uint tmp = ( uint )reader.ReadInt32();
 				Lists.Add( tmp );
 				++count;
@@ -536,7 +535,7 @@ public static class FileIo{
 			
 			reader = new BinaryReader( File.Open( path, FileMode.Open ) );
 			
-			while ( reader.PeekChar() != -1 ) {
+			while ( reader.BaseStream.Position < reader.BaseStream.Length ) {
 				uint tmp = ( uint )reader.ReadInt32();
 				Lists.Add( tmp );
 				++count;
