@@ -3,8 +3,8 @@ using UnityEngine;
 public static class TextUtil
 {
     /// <summary>
-    /// Finds the first ';'-separated entry containing tagName as a substring, so a tag that is the
-    /// prefix of another can match the wrong entry; returns empty when none matches.
+    /// Finds the first ';'-separated entry whose key, before its '=', is tagName in quotes; returns
+    /// empty when none matches.
     /// </summary>
     public static string getTargetString(string tagName)
     {
@@ -35,11 +35,11 @@ public static class TextUtil
 
         for (int i = 0; i < vl.Length; i++)
         {
-            int bc = vl[i].IndexOf(tagName);
+            int bc = vl[i].Split(new char[] { '=' }, 2)[0].IndexOf("\"" + tagName + "\"");
             if (bc != -1)
             {
-                // Values that contain '=' are cut at the first one inside the value.
-                js = vl[i].Split(new char[] { '=' });
+                // Split at the first '=' only, so a value keeps its own.
+                js = vl[i].Split(new char[] { '=' }, 2);
                 js[1] = js[1].Replace("\\n", "\n");
                 js[1] = js[1].Replace("\\\"", "\"");
 

@@ -4,7 +4,7 @@ using System.Xml;
 using UnityEngine;
 using Xunit;
 
-// A layout file read into the table SceneWorkUtil builds from.
+// A layout file read into the table SceneWorkUtil builds from; a text read from the string table.
 public class LayoutTests
 {
 	const string Layout = @"<layout>
@@ -57,6 +57,24 @@ public class LayoutTests
 			Assert.Equal("有効", motion.m_JointArray[0].bindName);
 			Assert.True(motion.m_ValueArray[0].loopFlg);
 			Assert.Equal(30f, motion.m_ValueArray[0].maxPositon);
+		} finally {
+			Resources.folder = folder;
+			Engine.Reset();
+		}
+	}
+
+	// A key that stands inside an earlier entry's key or value still finds its own entry.
+	[Fact]
+	public void AStringIsFoundByItsWholeKey()
+	{
+		string folder = Resources.folder;
+		string dir = Path.Combine(Path.GetTempPath(), "string-test", "string", LocalizeUtil.localizeSelectString());
+		Directory.CreateDirectory(dir);
+		File.WriteAllText(Path.Combine(dir, "Localizable.txt"), "\"mode00.フード1_説明\" = \"mode00.フード1 の説明\";\n\"mode00.フード1\" = \"フード1をあげますか？\";\n");
+		Engine.Reset();
+		Resources.folder = Path.Combine(Path.GetTempPath(), "string-test");
+		try {
+			Assert.Equal("フード1をあげますか？", TextUtil.getTargetString("mode00.フード1"));
 		} finally {
 			Resources.folder = folder;
 			Engine.Reset();
