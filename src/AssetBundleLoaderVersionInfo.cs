@@ -179,6 +179,7 @@ public sealed class AssetBundleLoaderVersionInfo : AssetBundleLoader_Base
 			string json = getInfoJson(www);
 			if (json == null)
 			{
+				prtDisposeWWW();
 				eState = ENUM_LOAD_STATE.ENUM_LS_ERROR_SAVE_STORAGE;
 			}
 			else
@@ -189,7 +190,7 @@ public sealed class AssetBundleLoaderVersionInfo : AssetBundleLoader_Base
 
 					if (bIsSaveSucceeded)
 					{
-						string _json = www.text.Trim();
+						string _json = json.Trim();
 
 						m_ServerVersionInfo = JsonMapper.ToObject<AssetBundleVersionInfo>(_json);
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -16,10 +17,10 @@ public class DownloadTests
 		return loader;
 	}
 
-	static AssetBundleLoaderVersionInfo LoadVersionList(out AssetBundleLoader_Base.ENUM_LOAD_STATE state)
+	static AssetBundleLoaderVersionInfo LoadVersionList(string file, out AssetBundleLoader_Base.ENUM_LOAD_STATE state)
 	{
 		AssetBundleLoaderVersionInfo loader = new AssetBundleLoaderVersionInfo();
-		loader.Initialize("versions.json");
+		loader.Initialize(file);
 		loader.LoadStart();
 		state = loader.Update();
 		for (int i = 0; i < 1000 && state == AssetBundleLoader_Base.ENUM_LOAD_STATE.ENUM_LS_NONE; i++) {
@@ -36,12 +37,17 @@ public class DownloadTests
 		File.WriteAllText(GameData.stfGetAssetBundleLocalStoragePath(true) + "versions.json", "{\"m_dicInfo\": {\"title.unity3d\": \"0,252\"}}");
 		AssetBundleLoader_Base.ENUM_LOAD_STATE state;
 		using (JobTestKit.StartServer(JobTestKit.Fresh("download-test-store"))) {
-			AssetBundleLoaderVersionInfo loader = LoadVersionList(out state);
+			AssetBundleLoaderVersionInfo loader = LoadVersionList("versions.json", out state);
 			Assert.Equal(AssetBundleLoader_Base.ENUM_LOAD_STATE.ENUM_LS_END, state);
 			Assert.Equal("0,252", loader.GetLocalVersionInfo().m_dicInfo["title.unity3d"]);
 			Assert.Equal(2, loader.GetServerVerInfoKeyLength());
 			Assert.Equal("nameko.unity3d", loader.GetServerVerInfoKey(0));
 			Assert.Equal("title.unity3d", loader.GetServerVerInfoKey(1));
+			// the server's list with a byte-order mark reads the same
+			string served = Path.Combine(AppContext.BaseDirectory, "files", "assetbundle", "versions.json");
+			File.WriteAllText(served.Replace("versions", "versions-bom"), File.ReadAllText(served), new UTF8Encoding(true));
+			Assert.Equal(2, LoadVersionList("versions-bom.json", out state).GetServerVerInfoKeyLength());
+			Assert.Equal(AssetBundleLoader_Base.ENUM_LOAD_STATE.ENUM_LS_END, state);
 		}
 	}
 
