@@ -310,7 +310,7 @@ public class Scene_mode00 : MonoBehaviour
 		foreach (MotionModel mdl in motionItems)
 		{
 			MotionJoint joint = mdl.m_JointArray[0];
-			if (joint.bindName != "本体" || joint.bindName != "・原木")
+			if (joint.bindName != "本体" && joint.bindName != "・原木")
 			{
 				sceneWork.createMotionControl(mdl, nodeObjectArray);
 			}

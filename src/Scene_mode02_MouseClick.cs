@@ -678,9 +678,11 @@ public class Scene_mode02_MouseClick : MonoBehaviour {
 		setColliderTarget(mouseTargetComp2);
 		
 		// The close button gets a collider even when its renderer is disabled, unlike the other
-		// names in this table.
+		// names in this table; when it shows, setColliderTarget gave it one already.
 		GameObject obj = GameObject.Find ("・フルコンブ戻る選択");
-		obj.AddComponent<BoxCollider> ();
+		if (!obj.GetComponent<Renderer>().enabled) {
+			obj.AddComponent<BoxCollider> ();
+		}
 	}
 	
 	/*

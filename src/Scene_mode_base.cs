@@ -602,6 +602,7 @@ public class Scene_mode_base : MonoBehaviour
 				
 				switch (oldDialogType) {
 				case 0:
+				case 4:
 					setvisibleFalse(mouseTargetSelect);
 					setvisibleFalse(mouseTargetSelect_Clicked);
 					break;
