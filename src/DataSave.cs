@@ -1072,7 +1072,7 @@ public class DataSave
 		m_feedDate = gameData.feedDate;					// 餌開始日時
 		m_goneDate = gameData.goneDate;					// 死ぬまでの時間
 		m_bornDate = gameData.bornDate;					// 生まれてからの時間
-		m_deadTime = (float)gameData.deadTime;					// 死んだ日時
+		m_deadTime = gameData.deadTime;					// 死んだ日時
 		m_woodType = gameData.woodType;					// 床材タイプ
 		m_woodDate = gameData.woodDate;					// 床材の使用日時
 		m_lightType = gameData.lightType;					// ディスプレイタイプ
@@ -1081,7 +1081,7 @@ public class DataSave
 		m_moldStep = gameData.moldStep;					// カビ掃除
 		m_moldDate = gameData.moldDate;					// カビ掃除日時
 		m_drugType = gameData.drugType;					// 薬品種類
-		m_drugTime = (float)gameData.drugTime;					// 薬品使用日時
+		m_drugTime = gameData.drugTime;					// 薬品使用日時
 		m_namekoItems = gameData.namekoItems;			// ナメコ保有状態
 		m_moldItems = gameData.moldItems;				// カビの危険度
 		m_gameFlg = gameData.gameFlag;					// ゲーム内での各種フィルムフラグ

@@ -229,7 +229,7 @@ public class EffectUtil{
 
 	public float advanceWaitWithSecond(){
 		long nowTicks = System.DateTime.Now.Ticks;
-		if( nowTicks > tgTime ){
+		if( nowTicks >= tgTime ){
 			return 1f;
 		}
 		long passTicks = nowTicks - stTime;

@@ -397,6 +397,8 @@ public class PMNumberManager : PMOneDrawMeshManagerBase {
 		if( m_AnimObjData != null ) {
 			foreach( KeyValuePair<string, AnimObjData> valPair in m_AnimObjData ) {
 				if( null != valPair.Value.gameObject ) {
+					GameObject.Destroy( valPair.Value.meshFilter.sharedMesh );
+					GameObject.Destroy( valPair.Value.gameObject.GetComponent<Renderer>().sharedMaterial );
 					GameObject.Destroy( valPair.Value.gameObject );
 				}
 			}

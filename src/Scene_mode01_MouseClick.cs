@@ -358,8 +358,8 @@ public class Scene_mode01_MouseClick : MonoBehaviour
 	//マウスタッチの当たり判定
 	void targetMatch(RaycastHit hit)
 	{	
-        // Each list is checked against the hit object's name; names are unique, so at most one
-        // handler runs per tap.
+        // Each list is checked against the hit object's name; the back button is in both wallpaper
+        // lists, so the first of them returns and one handler runs per tap.
         foreach (string target in mouseTargetMode) {
 			//マウスがボタンに触った場合、状態変更
 			if(hit.collider.gameObject.name.Equals(target)) {
@@ -399,6 +399,7 @@ public class Scene_mode01_MouseClick : MonoBehaviour
             if (hit.collider.gameObject.name.Equals(target))
             {
                 this.selectMouseEvent(target);
+                return;
             }
         }
         foreach (string target in mouseTargetWallSave)

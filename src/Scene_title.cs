@@ -399,8 +399,8 @@ public class Scene_title : MonoBehaviour {
       }
 
       // Input is enabled only after the fade-in has finished and the start block above has run, so
-      // the user cannot tap while loading is still going on.
-      if( m_bEndFadeIn && m_bShowCm ) {
+      // the user cannot tap while loading is still going on; the debug dialog walk keeps it off.
+      if( m_bEndFadeIn && m_bShowCm && !this.isDebugDialogStart ) {
         // ここから入力を有効
             this.GetComponent<Scene_title_MouseClick>().MouseClickOn = true;
       }
