@@ -35,11 +35,11 @@ public static class TextUtil
 
         for (int i = 0; i < vl.Length; i++)
         {
-            int bc = vl[i].Split(new char[] { '=' }, 2)[0].IndexOf("\"" + tagName + "\"");
+            // Split at the first '=' only, so a value keeps its own.
+            js = vl[i].Split(new char[] { '=' }, 2);
+            int bc = js[0].IndexOf("\"" + tagName + "\"");
             if (bc != -1)
             {
-                // Split at the first '=' only, so a value keeps its own.
-                js = vl[i].Split(new char[] { '=' }, 2);
                 js[1] = js[1].Replace("\\n", "\n");
                 js[1] = js[1].Replace("\\\"", "\"");
 
