@@ -148,10 +148,9 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 						
 						nextSceneName = "Scene_mode00S";
 						
-						// The ray length becomes 10 (the value of MENU_LINK_NAMEKO_TWITTER), so
-						// only colliders within 10 units can be hit until prvCloseWindow sets it
-						// back to 1000.
-						rayRange = MENU_LINK_NAMEKO_TWITTER;
+						// The ray length becomes 10, so only colliders within 10 units can be hit
+						// while the scene fades out.
+						rayRange = 10;
 						
 						GetComponent<Scene_mode_base>().seqFadeOut (true);
 						return;
@@ -308,7 +307,7 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 		}
 
 		// Clicks are shut off and the ray is shortened while the fade-out runs.
-		rayRange = MENU_LINK_NAMEKO_TWITTER;
+		rayRange = 10;
 		mouseClickOn = false;
 
 		m_change = new MouseClick_MenuChange ();
@@ -350,7 +349,7 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 
 		// Kept so that Update and prvCloseWindow know which button to un-highlight.
 		onButtonNum = num;
-		rayRange = MENU_LINK_NAMEKO_TWITTER;
+		rayRange = 10;
 		
 		GameObject obj = GameObject.Find(mouseTargetMainMenu[onButtonNum]);
 		obj.GetComponent<Renderer>().enabled = false;
