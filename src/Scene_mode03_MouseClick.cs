@@ -380,9 +380,9 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 	{
 		SoundUtil.soundPlayOnShotNamekoSE(2);
 
-		GameObject obj = GameObject.Find(mouseTargetMainMenu[0]);
+		GameObject obj = GameObject.Find(mouseTargetMainMenu[MENU_MAIN_TUTORIAL]);
 		obj.GetComponent<Renderer>().enabled = false;
-		GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[0]);
+		GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[MENU_MAIN_TUTORIAL]);
 		obj2.GetComponent<Renderer>().enabled = true;
 		
 		GetComponent<Scene_mode03>().ChangeToTutorialMenu();
@@ -392,9 +392,9 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 	{
 		SoundUtil.soundPlayOnShotNamekoSE(2);
 
-		GameObject obj = GameObject.Find(mouseTargetMainMenu[1]);
+		GameObject obj = GameObject.Find(mouseTargetMainMenu[MENU_MAIN_BACKUP]);
 		obj.GetComponent<Renderer>().enabled = false;
-		GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[1]);
+		GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[MENU_MAIN_BACKUP]);
 		obj2.GetComponent<Renderer>().enabled = true;
 		
 		GetComponent<Scene_mode03>().ChangeToBackupMenu();
@@ -404,9 +404,9 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 	{
 		SoundUtil.soundPlayOnShotNamekoSE(2);
 
-		GameObject obj = GameObject.Find(mouseTargetMainMenu[2]);
+		GameObject obj = GameObject.Find(mouseTargetMainMenu[MENU_MAIN_LINK]);
 		obj.GetComponent<Renderer>().enabled = false;
-		GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[2]);
+		GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[MENU_MAIN_LINK]);
 		obj2.GetComponent<Renderer>().enabled = true;
 		
 		GetComponent<Scene_mode03>().ChangeToLinkMenu();
