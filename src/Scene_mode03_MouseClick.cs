@@ -250,16 +250,16 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 		case "・栽培の説明:有効":
 			// The first argument indexes the button arrays (3 to 6); the second is the tutorial
 			// page number (0 to 3).
-			prvOpenWindow(MENU_TUTORIAL_SAIBAI, 0);  //MENU_TUTORIAL_SAIBAI
+			prvOpenWindow(MENU_TUTORIAL_SAIBAI, 0);
 			break;
 		case "・じいの説明:有効":
-			prvOpenWindow(MENU_TUTORIAL_JII, 1);  //MENU_TUTORIAL_JII
+			prvOpenWindow(MENU_TUTORIAL_JII, 1);
 			break;
 		case "・図鑑の説明:有効":
-			prvOpenWindow(MENU_TUTORIAL_ZUKAN, 2);  //MENU_TUTORIAL_ZUKAN
+			prvOpenWindow(MENU_TUTORIAL_ZUKAN, 2);
 			break;
 		case "・通貨の説明:有効":
-			prvOpenWindow(MENU_TUTORIAL_TSUUKA, 3);  //MENU_TUTORIAL_TSUUKA
+			prvOpenWindow(MENU_TUTORIAL_TSUUKA, 3);
 			break;
 
 		case "・BGS_Save:有効":
