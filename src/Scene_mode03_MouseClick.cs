@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 public class Scene_mode03_MouseClick : MonoBehaviour
 {
@@ -51,7 +50,6 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 	private NodeObject nodeObject;
 
 	public ButtonCtrl	m_MenuBackButton;
-	private static Dictionary<string, int> bl;
 
 	public  ButtonCtrl	GetMenuBackButton()
 	{
