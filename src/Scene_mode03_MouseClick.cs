@@ -351,8 +351,8 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 		
 		GameObject obj = GameObject.Find(mouseTargetMainMenu[onButtonNum]);
 		obj.GetComponent<Renderer>().enabled = false;
-		GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[onButtonNum]);
-		obj2.GetComponent<Renderer>().enabled = true;
+		GameObject objSelected = GameObject.Find(mouseTargetMainMenuSelected[onButtonNum]);
+		objSelected.GetComponent<Renderer>().enabled = true;
 
 		GetComponent<seqToTutorial>().tutorial_push( i_TutNo , 0.0f );
 		// The banner stays hidden while the tutorial shows; prvCloseWindow shows it again.
@@ -366,8 +366,8 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 		
 		GameObject obj = GameObject.Find(mouseTargetMainMenu[onButtonNum]);
 		obj.GetComponent<Renderer>().enabled = true;
-		GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[onButtonNum]);
-		obj2.GetComponent<Renderer>().enabled = false;
+		GameObject objSelected = GameObject.Find(mouseTargetMainMenuSelected[onButtonNum]);
+		objSelected.GetComponent<Renderer>().enabled = false;
 		
 		onButtonNum = -1;
 		
@@ -380,8 +380,8 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 
 		GameObject obj = GameObject.Find(mouseTargetMainMenu[MENU_MAIN_TUTORIAL]);
 		obj.GetComponent<Renderer>().enabled = false;
-		GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[MENU_MAIN_TUTORIAL]);
-		obj2.GetComponent<Renderer>().enabled = true;
+		GameObject objSelected = GameObject.Find(mouseTargetMainMenuSelected[MENU_MAIN_TUTORIAL]);
+		objSelected.GetComponent<Renderer>().enabled = true;
 		
 		GetComponent<Scene_mode03>().ChangeToTutorialMenu();
 	}
@@ -392,8 +392,8 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 
 		GameObject obj = GameObject.Find(mouseTargetMainMenu[MENU_MAIN_BACKUP]);
 		obj.GetComponent<Renderer>().enabled = false;
-		GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[MENU_MAIN_BACKUP]);
-		obj2.GetComponent<Renderer>().enabled = true;
+		GameObject objSelected = GameObject.Find(mouseTargetMainMenuSelected[MENU_MAIN_BACKUP]);
+		objSelected.GetComponent<Renderer>().enabled = true;
 		
 		GetComponent<Scene_mode03>().ChangeToBackupMenu();
 	}
@@ -404,8 +404,8 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 
 		GameObject obj = GameObject.Find(mouseTargetMainMenu[MENU_MAIN_LINK]);
 		obj.GetComponent<Renderer>().enabled = false;
-		GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[MENU_MAIN_LINK]);
-		obj2.GetComponent<Renderer>().enabled = true;
+		GameObject objSelected = GameObject.Find(mouseTargetMainMenuSelected[MENU_MAIN_LINK]);
+		objSelected.GetComponent<Renderer>().enabled = true;
 		
 		GetComponent<Scene_mode03>().ChangeToLinkMenu();
 	}
@@ -416,8 +416,8 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 
 		GameObject obj = GameObject.Find(mouseTargetMainMenu[MENU_BACKUP_BGS_SAVE]);
 		obj.GetComponent<Renderer>().enabled = false;
-		GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[MENU_BACKUP_BGS_SAVE]);
-		obj2.GetComponent<Renderer>().enabled = true;
+		GameObject objSelected = GameObject.Find(mouseTargetMainMenuSelected[MENU_BACKUP_BGS_SAVE]);
+		objSelected.GetComponent<Renderer>().enabled = true;
 		
 		GetComponent<Scene_mode03>().SaveToBGS();
 	}
@@ -428,8 +428,8 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 
 		GameObject obj = GameObject.Find(mouseTargetMainMenu[MENU_BACKUP_BGS_RESTORE]);
 		obj.GetComponent<Renderer>().enabled = false;
-		GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[MENU_BACKUP_BGS_RESTORE]);
-		obj2.GetComponent<Renderer>().enabled = true;
+		GameObject objSelected = GameObject.Find(mouseTargetMainMenuSelected[MENU_BACKUP_BGS_RESTORE]);
+		objSelected.GetComponent<Renderer>().enabled = true;
 		
 		GetComponent<Scene_mode03>().RestoreFromBGS();
 	}
@@ -440,8 +440,8 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 
 		GameObject obj = GameObject.Find(mouseTargetMainMenu[MENU_LINK_NAMEPARA]);
 		obj.GetComponent<Renderer>().enabled = false;
-		GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[MENU_LINK_NAMEPARA]);
-		obj2.GetComponent<Renderer>().enabled = true;
+		GameObject objSelected = GameObject.Find(mouseTargetMainMenuSelected[MENU_LINK_NAMEPARA]);
+		objSelected.GetComponent<Renderer>().enabled = true;
 		
 		GetComponent<Scene_mode03>().OpenURL("http://game-portal.example/?utm_source=seasonsHD_a&utm_medium=app&utm_campaign=seasonsHD_a");
 	}
@@ -452,8 +452,8 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 
 		GameObject obj = GameObject.Find(mouseTargetMainMenu[MENU_LINK_NAMEKO_TWITTER]);
 		obj.GetComponent<Renderer>().enabled = false;
-		GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[MENU_LINK_NAMEKO_TWITTER]);
-		obj2.GetComponent<Renderer>().enabled = true;
+		GameObject objSelected = GameObject.Find(mouseTargetMainMenuSelected[MENU_LINK_NAMEKO_TWITTER]);
+		objSelected.GetComponent<Renderer>().enabled = true;
 		
 		GetComponent<Scene_mode03>().OpenURL("https://twitter.com/example_game");
 	}
@@ -464,8 +464,8 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 
 		GameObject obj = GameObject.Find(mouseTargetMainMenu[MENU_LINK_BW_TWITTER]);
 		obj.GetComponent<Renderer>().enabled = false;
-		GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[MENU_LINK_BW_TWITTER]);
-		obj2.GetComponent<Renderer>().enabled = true;
+		GameObject objSelected = GameObject.Find(mouseTargetMainMenuSelected[MENU_LINK_BW_TWITTER]);
+		objSelected.GetComponent<Renderer>().enabled = true;
 		
 		GetComponent<Scene_mode03>().OpenURL("https://twitter.com/example_studio");
 	}
@@ -476,8 +476,8 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 
 		GameObject obj = GameObject.Find(mouseTargetMainMenu[MENU_LINK_BW_FACEBOOK]);
 		obj.GetComponent<Renderer>().enabled = false;
-		GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[MENU_LINK_BW_FACEBOOK]);
-		obj2.GetComponent<Renderer>().enabled = true;
+		GameObject objSelected = GameObject.Find(mouseTargetMainMenuSelected[MENU_LINK_BW_FACEBOOK]);
+		objSelected.GetComponent<Renderer>().enabled = true;
 		
 		GetComponent<Scene_mode03>().OpenURL("https://www.facebook.com/example_studio");
 	}
@@ -490,8 +490,8 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 		{
 			GameObject obj = GameObject.Find(mouseTargetMainMenu[i]);
 			obj.GetComponent<Renderer>().enabled = true;
-			GameObject obj2 = GameObject.Find(mouseTargetMainMenuSelected[i]);
-			obj2.GetComponent<Renderer>().enabled = false;
+			GameObject objSelected = GameObject.Find(mouseTargetMainMenuSelected[i]);
+			objSelected.GetComponent<Renderer>().enabled = false;
 		}
 	}
 }
