@@ -932,8 +932,8 @@ public class Scene_mode03 : MonoBehaviour{
 					}
 					else if(ENUM_BGS_RESTORE_STATE.BRS_MSG_END_WAIT == m_BGSRestoreState)
 					{
-						// Only a successful restore also asks the click component for mode 10, in
-						// the block below.
+						// Only a successful restore also asks the click component for the title
+						// scene, in the block below.
 						bBtnLinkEnable = true;
 						bShowButtonMenuBack = true;
 					}
@@ -969,7 +969,7 @@ public class Scene_mode03 : MonoBehaviour{
 			// This is reached only after a successful restore.
 			if(bShowButtonMenuBack)
 			{
-				GetComponent<Scene_mode03_MouseClick>().ChangeMode(10);
+				GetComponent<Scene_mode03_MouseClick>().ChangeMode(Scene_mode_base.TITLE_SECENE_NUM);
 			}
 			ret = m_RetRunState;
 		}

@@ -333,8 +333,8 @@ public class Scene_mode03_MouseClick : MonoBehaviour
 			nextSceneName="Scene_mode03S";
 			break;
 			
-		// Code 10 goes to the title scene without changing any mode sprite.
-		case 10:
+		// The title scene is reached without changing any mode sprite.
+		case Scene_mode_base.TITLE_SECENE_NUM:
 			nextSceneName="Scene_titleS";
 			break;
 		}
