@@ -193,17 +193,16 @@ public class Scene_mode03 : MonoBehaviour{
 	    gameData.secUpDate(null);
 	    m_MotionPlayer.Update();
 	    	
-		// A return of 3 from seqFadeIn(false) is the value this code treats as the end of the
-		// fade-in. m_bEndFadeIn is never cleared afterwards, so menu handling stays open for the
-		// rest of the scene.
-		if(3 == GetComponent<Scene_mode_base>().seqFadeIn(false))
+		// seqFadeIn(false) returns SEQ_FADE_STATE_END once the fade-in is done. m_bEndFadeIn is
+		// never cleared afterwards, so menu handling stays open for the rest of the scene.
+		if(Scene_mode_base.SEQ_FADE_STATE_END == GetComponent<Scene_mode_base>().seqFadeIn(false))
 		{
 			m_bEndFadeIn = true;
 		}
 		// The same return value from seqFadeOut tells the click component it may move to the next
 		// scene. This check runs before the early returns below, so it is still seen while the
 		// fade-out is running.
-		if(3 == GetComponent<Scene_mode_base>().seqFadeOut(false))
+		if(Scene_mode_base.SEQ_FADE_STATE_END == GetComponent<Scene_mode_base>().seqFadeOut(false))
 		{
 			GetComponent<Scene_mode03_MouseClick>().nextFlg = true;
 		}
