@@ -450,8 +450,8 @@ public class Scene_mode03 : MonoBehaviour{
 		
 		// Default dialog parameters. The cases below override them only when they set a message
 		// key.
-		int iSecond = 2;
-		int iNextMode = 0;
+		int iDialogSize = 2;
+		int iDialogType = 0;
 		Scene_mode_base.dMode enumDialogMode = Scene_mode_base.dMode.dMOdeNormal;
 		string strMsgKey = null;
 		bool bBtnLinkEnable = false;
@@ -462,8 +462,8 @@ public class Scene_mode03 : MonoBehaviour{
 			//１時間云々かんぬんのメッセージ出す
 			case ENUM_BGS_SAVE_STATE.BSS_MSG_INFO_1:
 			{
-				iNextMode = 2;
-				iSecond = 3;
+				iDialogType = 2;
+				iDialogSize = 3;
 				strMsgKey = "mode03.保存データは１時間";
 				enumDialogMode = Scene_mode_base.dMode.dModeCloseContinue;
 				
@@ -474,7 +474,7 @@ public class Scene_mode03 : MonoBehaviour{
 			//うまく機能しないことがあるのでお問い合わせへ、みたいなメッセージ出す
 			case ENUM_BGS_SAVE_STATE.BSS_MSG_INFO_2:
 			{
-				iNextMode = 0;
+				iDialogType = 0;
 				strMsgKey = "mode03.保存注意１";
 				enumDialogMode = Scene_mode_base.dMode.dModeCloseContinue;
 				
@@ -485,7 +485,7 @@ public class Scene_mode03 : MonoBehaviour{
 			//問い合わせを促すメッセージ出す
 			case ENUM_BGS_SAVE_STATE.BSS_MSG_INFO_3:
 			{
-				iNextMode = 0;
+				iDialogType = 0;
 				strMsgKey = "mode03.保存注意２";
 				
 				//帰ってきたら次へ遷移
@@ -495,8 +495,8 @@ public class Scene_mode03 : MonoBehaviour{
 			//電波悪くて送信失敗のメッセージ出す
 			case ENUM_BGS_SAVE_STATE.BSS_ERRMSG_SEND:
 			{
-				iNextMode = 2;
-				iSecond = 3;
+				iDialogType = 2;
+				iDialogSize = 3;
 				strMsgKey = "mode03.通信エラー";
 				
 				//帰ってきたら次へ遷移
@@ -506,8 +506,8 @@ public class Scene_mode03 : MonoBehaviour{
 			//保存に失敗したメッセージ 出す
 			case ENUM_BGS_SAVE_STATE.BSS_ERRMSG_SAVE:
 			{
-				iNextMode = 2;
-				iSecond = 3;
+				iDialogType = 2;
+				iDialogSize = 3;
 				strMsgKey = "mode03.保存失敗";
 				
 				//帰ってきたら次へ遷移
@@ -568,8 +568,8 @@ public class Scene_mode03 : MonoBehaviour{
 				// is shown.
 				prvUpdateBGSCanvasText(m_BGSSaveResult.uidAndPasseord);
 				
-				iNextMode = 3;
-				iSecond = 3;
+				iDialogType = 3;
+				iDialogSize = 3;
 				strMsgKey = "mode03.保存データ作成完了";
 				bClearCanvas = true;
 				m_BGSSaveState = ENUM_BGS_SAVE_STATE.BSS_MSG_RESULT_WAIT;
@@ -629,8 +629,8 @@ public class Scene_mode03 : MonoBehaviour{
 							else
 							{
 								//データ保存
-								iSecond = 4;//　消えると演出変なので、自分で消す意思表示必要
-								iNextMode = 10;
+								iDialogSize = 4;//　消えると演出変なので、自分で消す意思表示必要
+								iDialogType = 10;
 								strMsgKey = "mode03.データ確認中";
 								GetComponent<BgsSaveController>().saveStart();
 								m_BGSSaveState = ENUM_BGS_SAVE_STATE.BSS_MSG_CHECK_DATA;
@@ -703,7 +703,7 @@ public class Scene_mode03 : MonoBehaviour{
 				}
 			}
 			
-			scModeBase.seqDialogProcess(iSecond, iNextMode, -1, -1, strMsg, (int)enumDialogMode);
+			scModeBase.seqDialogProcess(iDialogSize, iDialogType, -1, -1, strMsg, (int)enumDialogMode);
 		}
 		return ret;
 	}
@@ -758,8 +758,8 @@ public class Scene_mode03 : MonoBehaviour{
 		ENUM_RUN_STATE? ret = null;
 		Scene_mode_base scModeBase = GetComponent<Scene_mode_base>();
 		
-		int iSecond = 2;
-		int iNextMode = 0;
+		int iDialogSize = 2;
+		int iDialogType = 0;
 		string strMsgKey = null;
 		bool bBtnLinkEnable = false;
 		bool bShowButtonMenuBack = false;
@@ -783,8 +783,8 @@ public class Scene_mode03 : MonoBehaviour{
 			//受け渡しを上書きします、と言うメッセージ出す
 			case ENUM_BGS_RESTORE_STATE.BRS_MSG_INFO_1:
 			{
-				iNextMode = 0;
-				iSecond = 3;
+				iDialogType = 0;
+				iDialogSize = 3;
 				strMsgKey = "mode03.復元上書注意";
 				m_BGSRestoreState = ENUM_BGS_RESTORE_STATE.BRS_MSG_INFO_1_WAIT;
 				break;
@@ -792,8 +792,8 @@ public class Scene_mode03 : MonoBehaviour{
 			//入力待ち
 			case ENUM_BGS_RESTORE_STATE.BRS_MSG_INPUT_ID_PW:
 			{
-				iNextMode = 9;
-				iSecond = 3;
+				iDialogType = 9;
+				iDialogSize = 3;
 				strMsgKey = "mode03.復元入力待ち";
 
 				m_BGSRestoreState = ENUM_BGS_RESTORE_STATE.BRS_MSG_INPUT_ID_PW_WAIT;
@@ -802,8 +802,8 @@ public class Scene_mode03 : MonoBehaviour{
 			//復元不要のメッセージ 出す
 			case ENUM_BGS_RESTORE_STATE.BRS_ERRMSG_IS_RESTORED:
 			{
-				iNextMode = 2;
-				iSecond = 3;
+				iDialogType = 2;
+				iDialogSize = 3;
 				strMsgKey = "mode03.復元不要";
 				
 				m_BGSRestoreState = ENUM_BGS_RESTORE_STATE.BRS_ERRMSG_IS_RESTORED_WAIT;
@@ -812,8 +812,8 @@ public class Scene_mode03 : MonoBehaviour{
 			//電波悪くて送信失敗のメッセージ出す
 			case ENUM_BGS_RESTORE_STATE.BRS_ERRMSG_SEND:
 			{
-				iNextMode = 2;
-				iSecond = 3;
+				iDialogType = 2;
+				iDialogSize = 3;
 				strMsgKey = "mode03.通信エラー";
 				
 				m_BGSRestoreState = ENUM_BGS_RESTORE_STATE.BRS_ERRMSG_SEND_WAIT;
@@ -822,8 +822,8 @@ public class Scene_mode03 : MonoBehaviour{
 			//入力エラー　出す
 			case ENUM_BGS_RESTORE_STATE.BRS_ERRMSG_INPUT:
 			{
-				iNextMode = 2;
-				iSecond = 3;
+				iDialogType = 2;
+				iDialogSize = 3;
 				strMsgKey = "mode03.復元入力エラー";
 				
 				m_BGSRestoreState = ENUM_BGS_RESTORE_STATE.BRS_ERRMSG_INPUT_WAIT;
@@ -832,8 +832,8 @@ public class Scene_mode03 : MonoBehaviour{
 			//データ破損のメッセージ 出す
 			case ENUM_BGS_RESTORE_STATE.BRS_ERRMSG_DESTROY:
 			{
-				iNextMode = 2;
-				iSecond = 3;
+				iDialogType = 2;
+				iDialogSize = 3;
 				strMsgKey = "mode03.復元失敗";
 				
 				m_BGSRestoreState = ENUM_BGS_RESTORE_STATE.BRS_ERRMSG_DESTROY_WAIT;
@@ -842,8 +842,8 @@ public class Scene_mode03 : MonoBehaviour{
 			//復元完了
 			case ENUM_BGS_RESTORE_STATE.BRS_MSG_END:
 			{
-				iNextMode = 2;
-				iSecond = 3;
+				iDialogType = 2;
+				iDialogSize = 3;
 				strMsgKey = "mode03.復元成功";
 				
 				m_BGSRestoreState = ENUM_BGS_RESTORE_STATE.BRS_MSG_END_WAIT;
@@ -924,8 +924,8 @@ public class Scene_mode03 : MonoBehaviour{
 					{
 						//リストア開始
 						GetComponent<BgsLoadController>().loadStart(GetComponent<Scene_mode_base>().bgsUidAndPwd);
-						iSecond = 4;
-						iNextMode = 10;
+						iDialogSize = 4;
+						iDialogType = 10;
 						strMsgKey = "mode03.復元中";
 						m_BGSRestoreState = ENUM_BGS_RESTORE_STATE.BRS_MSG_RESTORING;
 					}
@@ -975,7 +975,7 @@ public class Scene_mode03 : MonoBehaviour{
 		else if(strMsgKey != null)
 		{
 			string strMsg = TextUtil.getTargetString(strMsgKey);
-			scModeBase.seqDialogProcess(iSecond, iNextMode, -1, -1, strMsg);
+			scModeBase.seqDialogProcess(iDialogSize, iDialogType, -1, -1, strMsg);
 		}
 		return ret;
 	}
