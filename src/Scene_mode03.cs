@@ -629,7 +629,7 @@ public class Scene_mode03 : MonoBehaviour{
 							else
 							{
 								//データ保存
-								iDialogSize = 4;//　消えると演出変なので、自分で消す意思表示必要
+								iDialogSize = Scene_mode_base.DIALOG4P_YESNO_PROGRESS;//　消えると演出変なので、自分で消す意思表示必要
 								iDialogType = 10;
 								strMsgKey = "mode03.データ確認中";
 								GetComponent<BgsSaveController>().saveStart();
@@ -924,7 +924,7 @@ public class Scene_mode03 : MonoBehaviour{
 					{
 						//リストア開始
 						GetComponent<BgsLoadController>().loadStart(GetComponent<Scene_mode_base>().bgsUidAndPwd);
-						iDialogSize = 4;
+						iDialogSize = Scene_mode_base.DIALOG4P_YESNO_PROGRESS;
 						iDialogType = 10;
 						strMsgKey = "mode03.復元中";
 						m_BGSRestoreState = ENUM_BGS_RESTORE_STATE.BRS_MSG_RESTORING;
