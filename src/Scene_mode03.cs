@@ -97,7 +97,7 @@ public class Scene_mode03 : MonoBehaviour{
             
         
         //モーションリストの1つ目の要素のモーションを取得する
-        foreach (MotionModel motionModel in (ArrayList)motionItems) {
+        foreach (MotionModel motionModel in motionItems) {
             // Motion controls must exist before MotionPlayer is initialised from the same motion
             // list and sceneWork.
             sceneWork.createMotionControlWithSetMotion(motionModel, nodeObjectArray);
