@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Xml;
 using UnityEngine;
-using Object = UnityEngine.Object;
-using Vector2 = UnityEngine.Vector2;
 
 public class Scene_mode03 : MonoBehaviour{
 	private const string MK_IN_MAIN_MENU = "InMainMenu";
