@@ -936,8 +936,7 @@ public class DataSave
 	/*　時間の管理　*/
 	private void saveTime(string tagName, DateTime dataTime)
 	{
-		string AAA = tagName;
-		PlayerPrefs.SetString(tagName, AAA);
+		PlayerPrefs.SetString(tagName, tagName);
 		PlayerPrefs.SetInt(tagName  + "Year",dataTime.Year);
 		PlayerPrefs.SetInt(tagName  + "Month",dataTime.Month);
 		PlayerPrefs.SetInt(tagName  + "Day",dataTime.Day);
@@ -960,13 +959,11 @@ public class DataSave
 			int Hour = PlayerPrefs.GetInt(extagName  + "Hour");
 			int Minute = PlayerPrefs.GetInt(extagName  + "Minute");
 			int Second = PlayerPrefs.GetInt(extagName  + "Second");
-			DateTime time = new DateTime(Year,Month,Day,Hour,Minute,Second);
-			return time;
+			return new DateTime(Year,Month,Day,Hour,Minute,Second);
 		}
 		else
 		{
-			DateTime resultTime = DateTime.Now;
-			return resultTime;
+			return DateTime.Now;
 
 		}
 
