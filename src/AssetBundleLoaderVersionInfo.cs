@@ -92,11 +92,11 @@ public sealed class AssetBundleLoaderVersionInfo : AssetBundleLoader_Base
 		int	cmp	= 0;
 
 		// まずはサイズで比較してみる
-		int	lowA	= i_A.m_Size;
-		int	highB	= i_B.m_Size;
-		if ( lowA < highB ) {
+		int	sizeA	= i_A.m_Size;
+		int	sizeB	= i_B.m_Size;
+		if ( sizeA < sizeB ) {
 			cmp	= 1;
-		} else if ( lowA > highB ) {
+		} else if ( sizeA > sizeB ) {
 			cmp	= -1;
 		} else {
 			// 文字列を比較
