@@ -143,9 +143,7 @@ public sealed class AssetBundleLoaderVersionInfo : AssetBundleLoader_Base
 			{
 				try
 				{
-					string _json = json.Trim();
-
-					m_LocalVersionInfo = JsonMapper.ToObject<AssetBundleVersionInfo>(_json);
+					m_LocalVersionInfo = JsonMapper.ToObject<AssetBundleVersionInfo>(json.Trim());
 
 					eState = ENUM_LOAD_STATE.ENUM_LS_END;
 				}
@@ -190,9 +188,7 @@ public sealed class AssetBundleLoaderVersionInfo : AssetBundleLoader_Base
 
 					if (bIsSaveSucceeded)
 					{
-						string _json = json.Trim();
-
-						m_ServerVersionInfo = JsonMapper.ToObject<AssetBundleVersionInfo>(_json);
+						m_ServerVersionInfo = JsonMapper.ToObject<AssetBundleVersionInfo>(json.Trim());
 
 						// キー作成.
 						m_ServerVerInfoKeys = prvCreateKeys(m_ServerVersionInfo);
