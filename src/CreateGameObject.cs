@@ -104,11 +104,11 @@ public class CreateGameObject : MonoBehaviour
 		// stays active and can still be found by name.
 		if(visibleFlg)
 		{
-			Color newColor = new Color((float)1 , (float)1 , (float)1 , (float)1);
+			Color newColor = new Color(1 , 1 , 1 , 1);
 			newMat.color = newColor;
 		}else
 		{
-			Color newColor = new Color((float)1 , (float)1 , (float)1 , (float)0.0f);
+			Color newColor = new Color(1 , 1 , 1 , 0.0f);
 			newMat.color = newColor;
 		}
 		
@@ -208,11 +208,11 @@ public class CreateGameObject : MonoBehaviour
 		
 		if(visibleFlg)
 		{
-			Color newColor = new Color((float)1 , (float)1 , (float)1 , (float)1);
+			Color newColor = new Color(1 , 1 , 1 , 1);
 			newMat.color = newColor;
 		}else
 		{
-			Color newColor = new Color((float)1 , (float)1 , (float)1 , (float)0.0f);
+			Color newColor = new Color(1 , 1 , 1 , 0.0f);
 			newMat.color = newColor;
 		}
 		
@@ -289,11 +289,11 @@ public class CreateGameObject : MonoBehaviour
 		
 		if(visibleFlg)
 		{
-			Color newColor = new Color((float)1 , (float)1 , (float)1 , (float)1);
+			Color newColor = new Color(1 , 1 , 1 , 1);
 			newMat.color = newColor;
 		}else
 		{
-			Color newColor = new Color((float)1 , (float)1 , (float)1 , (float)0.0f);
+			Color newColor = new Color(1 , 1 , 1 , 0.0f);
 			newMat.color = newColor;
 		}
 		
@@ -443,11 +443,11 @@ public class CreateGameObject : MonoBehaviour
 		newMat.mainTexture = image;
 		if(visibleFlg)
 		{
-			Color newColor = new Color((float)1 , (float)1 , (float)1 , (float)1);
+			Color newColor = new Color(1 , 1 , 1 , 1);
 			newMat.color = newColor;
 		}else
 		{
-			Color newColor = new Color((float)1 , (float)1 , (float)1 , (float)0.0f);
+			Color newColor = new Color(1 , 1 , 1 , 0.0f);
 			newMat.color = newColor;
 		}
 		
