@@ -42,7 +42,7 @@ public class CreateGameObject : MonoBehaviour
 		
 		MeshFilter filter = (MeshFilter) newObj.AddComponent(typeof (MeshFilter));
 		
-		MeshRenderer renderer = (MeshRenderer) newObj.AddComponent(typeof (MeshRenderer));
+		newObj.AddComponent(typeof (MeshRenderer));
 		
 		// UVテクスチャーをアサインしたキャラクターの作成
 		int [] triangles = {	0 , 2 , 3 , 3 , 1 , 0};
@@ -400,7 +400,7 @@ public class CreateGameObject : MonoBehaviour
 		GameObject newObj = new GameObject();
 		newObj.name = named;
 		MeshFilter filter = (MeshFilter) newObj.AddComponent(typeof (MeshFilter));
-		MeshRenderer renderer = (MeshRenderer) newObj.AddComponent(typeof (MeshRenderer));
+		newObj.AddComponent(typeof (MeshRenderer));
 		
 		// UVテクスチャーをアサインしたキャラクターの作成
 
@@ -542,8 +542,6 @@ public class CreateGameObject : MonoBehaviour
 		
 		aAssetTextureTopPath += i_TexturePath + ".png";
 
-		List<AssetBundle> aAssetBundleList = globalData.assetBundleList;
-		
 		Texture aReturnTexture = null;
 
 		// Null entries in the list are skipped. When several bundles hold the same key, the first
