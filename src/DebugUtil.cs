@@ -122,12 +122,12 @@ public class DebugUtil : MonoBehaviour
 		goCanvas.name = "degubCanvas";
 		goCanvas.transform.SetParent(transform);
 
-		Canvas comp_Canvas = (Canvas)goCanvas.GetComponent<Canvas>();
+		Canvas comp_Canvas = goCanvas.GetComponent<Canvas>();
 		comp_Canvas.renderMode = RenderMode.WorldSpace;
 		comp_Canvas.worldCamera = i_Camera;
 
 		RectTransform rt_Canvas = comp_Canvas.GetComponent<RectTransform>();
-		rt_Canvas.sizeDelta = new Vector2((float)Screen.width, (float)Screen.height);
+		rt_Canvas.sizeDelta = new Vector2(Screen.width, Screen.height);
 
 		GameObject goText = goCanvas.transform.FindChild("canvasText").gameObject;
 		RectTransform rt_Text = goText.GetComponent<RectTransform>();
