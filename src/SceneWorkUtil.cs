@@ -471,8 +471,7 @@ public class SceneWorkUtil{
 						
 						// 名前のサフィックスの違うmodelNameを解決するための処理
 						var modelNameTmp = currentNameHt["name"].ToString().Replace("※", "・");
-						bool BoolTmp = HashtableUtil.getHastableValue(spriteHt, modelNameTmp);
-						if (BoolTmp)
+						if (HashtableUtil.getHastableValue(spriteHt, modelNameTmp))
 							createGameObjectAuto(spriteHt, modelNameTmp, visibleFlg);
 
 					}else if(currentNameHt["type"].ToString().Equals("cell")){
