@@ -321,8 +321,7 @@ public static class FileIo{
 			}
 			
 			while ( reader.BaseStream.Position < reader.BaseStream.Length ) {
-				uint tmp = ( uint )reader.ReadInt32();
-				Lists.Add( tmp );
+				Lists.Add( ( uint )reader.ReadInt32() );
 				++i;
 			}
 		} catch ( EndOfStreamException ) {
@@ -462,8 +461,7 @@ public static class FileIo{
 			reader = new BinaryReader( File.Open( path, FileMode.Open ) );
 			
 			while ( reader.BaseStream.Position < reader.BaseStream.Length ) {
-				uint tmp = ( uint )reader.ReadInt32();
-				Lists.Add( tmp );
+				Lists.Add( ( uint )reader.ReadInt32() );
 				++count;
 			}
 		} catch ( EndOfStreamException ) {
@@ -536,8 +534,7 @@ public static class FileIo{
 			reader = new BinaryReader( File.Open( path, FileMode.Open ) );
 			
 			while ( reader.BaseStream.Position < reader.BaseStream.Length ) {
-				uint tmp = ( uint )reader.ReadInt32();
-				Lists.Add( tmp );
+				Lists.Add( ( uint )reader.ReadInt32() );
 				++count;
 			}
 		} catch ( EndOfStreamException ) {
