@@ -106,13 +106,13 @@ public class CreateTextureObject
 			{
 				// Each cell is split into two triangles that share the edge from (x+1, y) to (x,
 				// y+1). The index math assumes the row-major order used above.
-				indices[i] 		= (int)((y * numFaceW) + x);
-				indices[i + 1]	= (int)((y + 1) * numFaceW) + x;
-				indices[i + 2]	= (int)( y * numFaceW) + x + 1;
+				indices[i] 		= (y * numFaceW) + x;
+				indices[i + 1]	= ((y + 1) * numFaceW) + x;
+				indices[i + 2]	= ( y * numFaceW) + x + 1;
 				
-				indices[i + 3]	= (int)((y + 1) * numFaceW) + x;
-				indices[i + 4]	= (int)((y + 1) * numFaceW) + x + 1;
-				indices[i + 5]	= (int)( y * numFaceW) + x + 1;
+				indices[i + 3]	= ((y + 1) * numFaceW) + x;
+				indices[i + 4]	= ((y + 1) * numFaceW) + x + 1;
+				indices[i + 5]	= ( y * numFaceW) + x + 1;
 				i += 6;
 			}
 		}
@@ -187,11 +187,11 @@ public class CreateTextureObject
 		filter.mesh.uv = uvs;
 		if(visibleFlg)
 		{
-			Color newColor = new Color((float)1 , (float)1 , (float)1 , (float)1);
+			Color newColor = new Color(1f , 1f , 1f , 1f);
 			newMat.color = newColor;
 		}else
 		{
-			Color newColor = new Color((float)1 , (float)1 , (float)1 , (float)0.0f);
+			Color newColor = new Color(1f , 1f , 1f , 0.0f);
 			newMat.color = newColor;
 		}
 		
