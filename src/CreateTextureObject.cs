@@ -125,7 +125,7 @@ public class CreateTextureObject
 		mesh.RecalculateNormals();
 		
 		MeshFilter filter = (MeshFilter) newObj.AddComponent(typeof (MeshFilter));
-		MeshRenderer renderer = (MeshRenderer) newObj.AddComponent(typeof (MeshRenderer));
+		newObj.AddComponent(typeof (MeshRenderer));
 		filter.sharedMesh = mesh;
 		
 		mesh.RecalculateBounds();

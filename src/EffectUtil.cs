@@ -234,7 +234,6 @@ public class EffectUtil{
 		}
 		long passTicks = nowTicks - stTime;
 		// Fraction of the wait elapsed, 0 up to 1; e.g. 0.5 s into a 2 s wait gives 0.25.
-		float advance = (float)passTicks / Tdelta;
-		return advance;
+		return (float)passTicks / Tdelta;
 	}
 }
