@@ -119,10 +119,10 @@ public class AssetBundleManager : MonoBehaviour
 	 * 進捗 (0-1): 読み終えたバンドル数と読み込み中のバンドルの進捗から.
 	 */
 	public float GetProgress() {
-		int	num	= m_VersionLoader.GetServerVerInfoKeyLength();
-		if ( 0 >= num ) {
+		int	nBinNum	= m_VersionLoader.GetServerVerInfoKeyLength();
+		if ( 0 >= nBinNum ) {
 			return	0f;
 		}
-		return	Math.Min( 1f, ( m_nBinIndex + m_BinLoader.GetProgress() ) / num );
+		return	Math.Min( 1f, ( m_nBinIndex + m_BinLoader.GetProgress() ) / nBinNum );
 	}
 }

@@ -82,9 +82,9 @@ public class PMOneDrawMeshManagerBase {
 	/// １再生分（レイヤー数分）のスプライトを空きから取得
 	/// </summary>
 	protected SpriteMeshParam[] _createSpriteMeshParams( AnimObjData io_AnimObjData ) {
-		int num = ( io_AnimObjData.animData != null ) ? io_AnimObjData.animData.layerNum : 1;
-		SpriteMeshParam[] spmParams = new SpriteMeshParam[num];
-		for( int i = 0 ; i < num ; ++i ) {
+		int layerNum = ( io_AnimObjData.animData != null ) ? io_AnimObjData.animData.layerNum : 1;
+		SpriteMeshParam[] spmParams = new SpriteMeshParam[layerNum];
+		for( int i = 0 ; i < layerNum ; ++i ) {
 			if( io_AnimObjData.freeSpriteIndex.Count <= 0 ) {
 				this._addSpriteBuffer( io_AnimObjData );
 			}
