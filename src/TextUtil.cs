@@ -28,28 +28,28 @@ public static class TextUtil
 
         string getStr = string.Empty;
 
-        string[] js;
+        string[] keyValue;
 
         //'' '" '" '' の４種類の変換文字を"に変換
-        int tgr = 0;
+        int quotePos = 0;
 
         for (int i = 0; i < vl.Length; i++)
         {
             // Split at the first '=' only, so a value keeps its own.
-            js = vl[i].Split(new char[] { '=' }, 2);
-            int bc = js[0].IndexOf("\"" + tagName + "\"");
-            if (bc != -1)
+            keyValue = vl[i].Split(new char[] { '=' }, 2);
+            int keyPos = keyValue[0].IndexOf("\"" + tagName + "\"");
+            if (keyPos != -1)
             {
-                js[1] = js[1].Replace("\\n", "\n");
-                js[1] = js[1].Replace("\\\"", "\"");
+                keyValue[1] = keyValue[1].Replace("\\n", "\n");
+                keyValue[1] = keyValue[1].Replace("\\\"", "\"");
 
                 // Expects the value to begin with ' "' and end with '"'; when either is missing,
                 // Remove throws on -1.
-                tgr = js[1].IndexOf(" \"");
-                js[1] = js[1].Remove(tgr, 2);
+                quotePos = keyValue[1].IndexOf(" \"");
+                keyValue[1] = keyValue[1].Remove(quotePos, 2);
 
-                tgr = js[1].LastIndexOf("\"");
-                getStr = js[1].Remove(tgr, 1);
+                quotePos = keyValue[1].LastIndexOf("\"");
+                getStr = keyValue[1].Remove(quotePos, 1);
 
                 break;
             }
