@@ -665,7 +665,7 @@ public class Scene_mode_base : MonoBehaviour
 				m_BgsInputParts = new BgsInputParts();
 				m_BgsInputParts.Initialize(GetComponent<Camera>(), dialogObject.self );
 			}
-			else if (nowDialogType == TITLE_SECENE_NUM)
+			else if (nowDialogType == 10)
 			{
 				// プログレス
 				m_ProgressBarCtrl = new ProgressBarController();
@@ -691,7 +691,7 @@ public class Scene_mode_base : MonoBehaviour
 			// Toggling active each frame re-shows the canvas text while the window scales.
 			textTest2.SetActive(false);
 			textTest2.SetActive(true);
-			nowMode = 1+9;
+			nowMode = 10;
 			switch (nowDialogType) {
 			case 0:
 			case 4:
