@@ -288,7 +288,7 @@ public class Scene_mode_base : MonoBehaviour
 		// 端末のバックキーチェック
 		if (Input.GetKey(KeyCode.Escape))
 		{
-			if (false == backButtonFlg && false == backButtonFlg)
+			if (false == backButtonFlg)
 			{
 				switch( nowDialogType )
 				{
@@ -1168,7 +1168,7 @@ public class Scene_mode_base : MonoBehaviour
 	}
 
 	public bool Dialog_active() {
-		return startFlg ? true : false;
+		return startFlg;
 	}
 	public bool Dialog_GetStatus() {
 		return returnFlg;
