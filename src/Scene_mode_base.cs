@@ -1366,13 +1366,13 @@ public class Scene_mode_base : MonoBehaviour
 			float newScale = hSize / 640f;
 			vSize = 640 * newScale;
 		} else {
-			float saveScale = 640f / (float)Screen.width;
+			float saveScale = 640f / Screen.width;
 			vSize = saveScale * hSize;
 		}
 
 		// Bottom edge rule: with vSize 1136, frame height 100 and camera y 0, the center is -568 +
 		// 50 - 1 = -519.
-		aPos.y = -(vSize / 2f) + adsFrameSizeY / 2f + i_Camera.transform.position.y - (float)1;
+		aPos.y = -(vSize / 2f) + adsFrameSizeY / 2f + i_Camera.transform.position.y - 1f;
 		
 		// 広告枠を下端と密着
 		adsframeObj.transform.position = aPos;
@@ -1390,7 +1390,7 @@ public class Scene_mode_base : MonoBehaviour
 		
 		// Top edge rule, mirrored from the ad frame: center = half screen - half bar + camera y +
 		// 1.
-		modePos.y = vSize / 2f - modeFramePointB / 2f + i_Camera.transform.position.y + (float)1;
+		modePos.y = vSize / 2f - modeFramePointB / 2f + i_Camera.transform.position.y + 1f;
 		// ｚ座標はカメラカリング対象からはずすことがあるので、Zで表示順をいじる
 		modePos.z = -300.0f;
 		
