@@ -175,8 +175,7 @@ public class Scene_mode_base : MonoBehaviour
 		motionItemsDialog = readProcessXml.motionItems;
 
 		// 共通の背景を生成
-		string gName = "ダイアログ";
-		sceneWork.createGameObjectAuto(baseHt, gName, true);
+		sceneWork.createGameObjectAuto(baseHt, "ダイアログ", true);
 		// nodeObjectArray is taken right after createGameObjectAuto, so it holds only the dialog
 		// layout's nodes.
 		nodeObjectArrayDialog = sceneWork.nodeObjectArray;
