@@ -93,7 +93,7 @@ public class Scene_mode_base : MonoBehaviour
 	private ProgressBarController m_ProgressBarCtrl;
 
 	GameObject m_textWork;
-	GameObject textTest2;
+	GameObject m_textDialog;
 	int tctr;
 	
 	public bool startFlg { get;set;}
@@ -138,7 +138,7 @@ public class Scene_mode_base : MonoBehaviour
 		defaultPosNo = new Vector3();
 		defaultPosCenter = new Vector3();
 		m_textWork = null;
-		textTest2 = null;
+		m_textDialog = null;
 		m_BgsInputParts = null;
 		m_ProgressBarCtrl = null;
 		dialogEventFlg = false;
@@ -382,7 +382,7 @@ public class Scene_mode_base : MonoBehaviour
 	/// </summary>
 	public void manualChangeText( string i_Text )
 	{
-		TextUtil.setCanvasText( textTest2, i_Text );
+		TextUtil.setCanvasText( m_textDialog, i_Text );
 	}
 
 	void onNoClick(){
@@ -596,8 +596,8 @@ public class Scene_mode_base : MonoBehaviour
 			// and dialogName and window are reused.
 			if ((int)dMode.dModeCloseContinue == nowdialogMode) {
 
-				Destroy(textTest2);
-				textTest2 = null;
+				Destroy(m_textDialog);
+				m_textDialog = null;
 				
 				switch (oldDialogType) {
 				case 0:
@@ -652,13 +652,13 @@ public class Scene_mode_base : MonoBehaviour
 			}
 			// The dialog text is a child of the window, so it scales with the open and close
 			// motions.
-			textTest2 = Instantiate(Resources.Load("prefabs/canvas/canvas")) as GameObject;
-			TextUtil.setupTextCanvas(textTest2);
-			TextUtil.setCanvasTextColor(textTest2, new Color(0.0f, 0.0f, 0.0f, 1.0f));
-			TextUtil.setCanvasText(textTest2, nowDispString);
-			textTest2.transform.SetParent(window.transform);
-			textTest2.transform.position = new Vector3(0, 12, window.transform.position.z - 100);
-			textTest2.SetActive(false);
+			m_textDialog = Instantiate(Resources.Load("prefabs/canvas/canvas")) as GameObject;
+			TextUtil.setupTextCanvas(m_textDialog);
+			TextUtil.setCanvasTextColor(m_textDialog, new Color(0.0f, 0.0f, 0.0f, 1.0f));
+			TextUtil.setCanvasText(m_textDialog, nowDispString);
+			m_textDialog.transform.SetParent(window.transform);
+			m_textDialog.transform.position = new Vector3(0, 12, window.transform.position.z - 100);
+			m_textDialog.SetActive(false);
 			
 			if (nowDialogType == 9) {
 				m_BgsInputParts = new BgsInputParts();
@@ -669,7 +669,7 @@ public class Scene_mode_base : MonoBehaviour
 				// プログレス
 				m_ProgressBarCtrl = new ProgressBarController();
 				m_ProgressBarCtrl.Initialize(GameObject.Find("※プログレスBody"));
-				TextUtil.setCanvasTextColor(textTest2, new Color(1.0f, 1.0f, 1.0f, 1.0f));
+				TextUtil.setCanvasTextColor(m_textDialog, new Color(1.0f, 1.0f, 1.0f, 1.0f));
 			}
 
 			if (nowdialogMode != (int)dMode.dModeCloseContinue )
@@ -688,8 +688,8 @@ public class Scene_mode_base : MonoBehaviour
 			break;
 		case 1:
 			// Toggling active each frame re-shows the canvas text while the window scales.
-			textTest2.SetActive(false);
-			textTest2.SetActive(true);
+			m_textDialog.SetActive(false);
+			m_textDialog.SetActive(true);
 			nowMode = 10;
 			switch (nowDialogType) {
 			case 0:
@@ -768,8 +768,8 @@ public class Scene_mode_base : MonoBehaviour
 			}
 			break;
 		case 10:
-			textTest2.SetActive(false);
-			textTest2.SetActive(true);
+			m_textDialog.SetActive(false);
+			m_textDialog.SetActive(true);
 			if (null != m_BgsInputParts)
 			{
 				m_BgsInputParts.UpdateScale(dialogObject.self.transform.localScale);
@@ -869,7 +869,7 @@ public class Scene_mode_base : MonoBehaviour
 			break;
 		case 40:
 			if (dialogMode != (int)dMode.dModeCloseContinue) {
-				Destroy(textTest2);
+				Destroy(m_textDialog);
 				switch (nowDialogType) {
 				case 0:
 				case 4:
@@ -1325,7 +1325,7 @@ public class Scene_mode_base : MonoBehaviour
 			objBackPic.transform.position = position;
 		}
 		GameObject humObj = GameObject.Find("・加湿器");
-		GameObject materialObj = GameObject.Find("・保温器");
+		GameObject heaterObj = GameObject.Find("・保温器");
 		GameObject lightObj = GameObject.Find("・照明器");
 		if (null != humObj)
 		{
@@ -1333,11 +1333,11 @@ public class Scene_mode_base : MonoBehaviour
 			position.z = 80.0f;
 			humObj.transform.position = position;
 		}
-		if (null != materialObj)
+		if (null != heaterObj)
 		{
-			Vector3 position = materialObj.transform.position;
+			Vector3 position = heaterObj.transform.position;
 			position.z = 80.0f;
-			materialObj.transform.position = position;
+			heaterObj.transform.position = position;
 		}
 		if (null != lightObj)
 		{
