@@ -748,13 +748,13 @@ public class Scene_mode00 : MonoBehaviour
 	private void LateUpdate()
 	{
 		//フェードイン終了
-		if (GetComponent<Scene_mode_base>().seqFadeIn(false) == 3)
+		if (GetComponent<Scene_mode_base>().seqFadeIn(false) == Scene_mode_base.SEQ_FADE_STATE_END)
 		{
 			GetComponent<Scene_mode00_MouseClick>().mouseClickOn = true;
 		}
 		
 		//フェードアウト終了
-		if (GetComponent<Scene_mode_base>().seqFadeOut(false) == 3)
+		if (GetComponent<Scene_mode_base>().seqFadeOut(false) == Scene_mode_base.SEQ_FADE_STATE_END)
 		{
 			GetComponent<Scene_mode00_MouseClick>().nextFlg = true;
 		}
