@@ -242,11 +242,11 @@ public class Scene_mode00 : MonoBehaviour
 		PMNumberManager.InitParam body = new PMNumberManager.InitParam();
 		body.name = "common_number";
 		body.shader = (Shader)Resources.Load("Shader/RaTransVerCol", typeof(Shader));
-		TextAsset jsonAsset2 = (TextAsset)Resources.Load("common_number", typeof(TextAsset));
+		TextAsset numberJsonAsset = (TextAsset)Resources.Load("common_number", typeof(TextAsset));
 		body.animData = new RaAnimData();
-		body.animData.initializeFromJson(jsonAsset2.text, 2f);
-		Texture texture2 = (Texture)Resources.Load(LocalizeUtil.localizeApp("common/common"), typeof(Texture));
-		body.texture = texture2;
+		body.animData.initializeFromJson(numberJsonAsset.text, 2f);
+		Texture numberTexture = (Texture)Resources.Load(LocalizeUtil.localizeApp("common/common"), typeof(Texture));
+		body.texture = numberTexture;
 		managerParamList.Add(body);
 		PMNumberManager.initialize(-50f, managerParamList);
 
@@ -459,8 +459,8 @@ public class Scene_mode00 : MonoBehaviour
 		//---ここまで季節ごとのパーティクル差し替え---//
 		
 		//所持金カンスト前に表示
-		GameObject manager2 = GameObject.Find("_common_number");
-		manager2.transform.position = new Vector3(0f,0f,-50f);
+		GameObject numberManagerObj = GameObject.Find("_common_number");
+		numberManagerObj.transform.position = new Vector3(0f,0f,-50f);
 		
 		AbMobManager.getInstance().showBannerView();
 		
@@ -783,12 +783,12 @@ public class Scene_mode00 : MonoBehaviour
 		// A fade alpha of zero, within 0.001, means the screen is fully shown. Only then are SNS
 		// and other input handled.
 		if ( MathUtil.safeEquals(GetComponent<Scene_mode_base>().getFadeAlpha() , 0f , 0.001f ) ) {
-			bool isTemp = newDictEndFlg &&
+			bool bCanUseSns = newDictEndFlg &&
 			              ! startTutorialFlg &&
 			              ! GetComponent<Scene_mode_base>().Dialog_active() &&
 			              ! GetComponent<Scene_mode00_MouseClick>().feedDialogFlg &&
 						  ! GetComponent<seqToTutorial>().tutorial_active();
-			if ( isTemp ) {
+			if ( bCanUseSns ) {
 				// ＳＮＳ
 				if ( m_snsManage.isHit() ) {
 					string keyMsg = "mode00.SNS_";
@@ -1120,15 +1120,15 @@ public class Scene_mode00 : MonoBehaviour
 						
 					case 2:
 						//taskで
-						MotionValue motionValue2 = namekoObject.getMotionValueWithName("収穫");
+						MotionValue harvestMotionValue = namekoObject.getMotionValueWithName("収穫");
 						// Past frame 25 of the harvest motion, the mushroom moves to the
 						// growing-space mesh set (cgid 1). From frame 70 the harvest sound plays
 						// once, guarded by soundFlg.
-						if( 25f < motionValue2.framePosition )
+						if( 25f < harvestMotionValue.framePosition )
 						{
 							namekoObject.cgid = 1;
 						}
-						if(70f <= motionValue2.framePosition)
+						if(70f <= harvestMotionValue.framePosition)
 						{
 							if(namekoObject.soundFlg)
 							{
@@ -1137,7 +1137,7 @@ public class Scene_mode00 : MonoBehaviour
 							}
 						}
 						
-						if ( motionValue2.framePosition >= motionValue2.maxPositon )
+						if ( harvestMotionValue.framePosition >= harvestMotionValue.maxPositon )
 						{
 							namekoObject.removeNamekoHarvest();
 							int beforeType = namekoObject.type;
