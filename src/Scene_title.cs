@@ -178,7 +178,7 @@ public class Scene_title : MonoBehaviour {
          GameObject more = GameObject.Find("※MoreGames");
          Vector3 moreWorldPos = more.transform.position;
          NodeObject node = sceneWork.seatchNodeObject(this.nodeObjectArray, "※MoreGames");
-         float moreGamesHeight = (float)node.rectangle[3] * 0.5f;
+         float moreGamesHeight = node.rectangle[3] * 0.5f;
          // The button is anchored to the bottom edge: half the display height down, plus half its
          // own height, plus a 24-unit margin. With dispHeight 1136 and an 80-unit button this
          // gives -568 + 40 + 24 = -504.
@@ -191,7 +191,7 @@ public class Scene_title : MonoBehaviour {
          GameObject more = GameObject.Find("※Complete");
          Vector3 moreWorldPos = more.transform.position;
          NodeObject node = sceneWork.seatchNodeObject(this.nodeObjectArray, "※Complete");
-         float moreGamesHeight = (float)node.rectangle[3] * 0.5f;
+         float moreGamesHeight = node.rectangle[3] * 0.5f;
          moreWorldPos.y = (-(dispHeight * 0.5f)) + moreGamesHeight + 22.0f;
          moreWorldPos.x = 0;
          more.transform.position = moreWorldPos;
@@ -201,7 +201,7 @@ public class Scene_title : MonoBehaviour {
          GameObject more = GameObject.Find("※Review");
          Vector3 moreWorldPos = more.transform.position;
          NodeObject node = sceneWork.seatchNodeObject(this.nodeObjectArray, "※Review");
-         float moreGamesHeight = (float)node.rectangle[3] * 0.5f;
+         float moreGamesHeight = node.rectangle[3] * 0.5f;
          moreWorldPos.y = (-(dispHeight * 0.5f)) + moreGamesHeight + 24.0f;
          moreWorldPos.x = 190;
 
@@ -212,7 +212,7 @@ public class Scene_title : MonoBehaviour {
          GameObject more = GameObject.Find("※Info");
          Vector3 moreWorldPos = more.transform.position;
          NodeObject node = sceneWork.seatchNodeObject(this.nodeObjectArray, "※Info");
-         float moreGamesHeight = (float)node.rectangle[3] * 0.5f;
+         float moreGamesHeight = node.rectangle[3] * 0.5f;
          // Unlike the bottom buttons, Info is placed from a fixed 150 offset and does not depend
          // on dispHeight.
          moreWorldPos.y = (-moreGamesHeight) + 150;
@@ -226,7 +226,7 @@ public class Scene_title : MonoBehaviour {
          GameObject more = GameObject.Find("※ウェブビューバナー");
          Vector3 moreWorldPos = more.transform.position;
          NodeObject node = sceneWork.seatchNodeObject(this.nodeObjectArray, "※ウェブビューバナー");
-         float moreGamesHeight = (float)node.rectangle[3] * 0.5f;
+         float moreGamesHeight = node.rectangle[3] * 0.5f;
          // The banner sits flush with the bottom edge, with no margin.
          moreWorldPos.y = (-(dispHeight * 0.5f)) + moreGamesHeight;
 
