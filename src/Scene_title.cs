@@ -117,11 +117,11 @@ public class Scene_title : MonoBehaviour {
       CreateGameObject.changeShader(Shader.Find("UnlitTransparent/RGBA"), new string[] { "・コンプ", "・フルコンプ" });
 
       //タッチの位置を調整
-      NodeObject mixerNode = this.sceneWork.seatchNodeObject(this.nodeObjectArray, "・タッチ");
+      NodeObject touchNode = this.sceneWork.seatchNodeObject(this.nodeObjectArray, "・タッチ");
       // Moves the "touch" node to (0, -108, -3) in layout units; the change only reaches the scene
       // through setTranslationGameObject.
-      mixerNode.translation = new float[] { 0f, -108f, -3f };
-      mixerNode.setTranslationGameObject();
+      touchNode.translation = new float[] { 0f, -108f, -3f };
+      touchNode.setTranslationGameObject();
 
       foreach (MotionModel motion in this.motionItems) {
          MotionJoint joint = motion.m_JointArray[0];
