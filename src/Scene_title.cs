@@ -345,7 +345,7 @@ public class Scene_title : MonoBehaviour {
                                 "\n\n\n" +
                                 TextUtil.getTargetString( "comm.DownloadCaution" ) );
             this.GetComponent<Scene_mode_base>().seqDialogProcess(Scene_mode_base.DIALOG4P_YESNO_PROGRESS,
-                                                                     DIALOG_EVENT_NUM_APLICATION_END, 
+                                                                     10,
                                                                      -1,
                                                                      -1,
                                                                      dialogMsg,
@@ -456,7 +456,7 @@ public class Scene_title : MonoBehaviour {
                 if(  Input.GetKey(KeyCode.Escape) ) {
                     if( !backKeyRepeat && !m_bOpenDialogAplicationEnd ) {
                         string text1 = TextUtil.getTargetString( "title.アプリ終了" );
-                        this.GetComponent<Scene_mode_base>().seqDialogProcess((int)Scene_mode_base.Select_num.YESNO, 0, DIALOG_EVENT_NUM_APLICATION_END, DIALOG_EVENT_NUM_APLICATION_END, text1);
+                        this.GetComponent<Scene_mode_base>().seqDialogProcess((int)Scene_mode_base.Select_num.YESNO, 0, DIALOG_EVENT_NUM_APLICATION_END, Scene_mode_base.TITLE_SECENE_NUM, text1);
                         backKeyRepeat = true;
                         m_bOpenDialogAplicationEnd = true;
                         // Buttons stay disabled until eventSelect receives the "no" answer for the
@@ -690,7 +690,7 @@ public class Scene_title : MonoBehaviour {
     private void showAssetbundleProgressWindow() {
         string dialogMsg = ( "\n\n\n\n" + TextUtil.getTargetString( "comm.NowLoading" ) );
         this.GetComponent<Scene_mode_base>().seqDialogProcess(Scene_mode_base.DIALOG4P_YESNO_PROGRESS,
-                                                                 DIALOG_EVENT_NUM_APLICATION_END, 
+                                                                 10,
                                                                  -1,
                                                                  -1,
                                                                  dialogMsg,
@@ -773,8 +773,7 @@ public class Scene_title : MonoBehaviour {
         case 10://テーブルの最後なら
             if( debugDSTableIndex >= stDebugDSTable.Length )
             {
-                // Step 100 is reached through the same constant that tags the bundle error event.
-                debugDSCount = DIALOG_EVENT_NUM_WWW_DATA_ERROR;
+                debugDSCount = 100;
             }
             else
             {
