@@ -783,12 +783,12 @@ public class Scene_title : MonoBehaviour {
         case 11:
             string key = stDebugDSTable[ debugDSTableIndex ];
 
-            const int DIALOG_EVENT_NUM = 1;
-            const int TYPE_3DIALOG = 4;
-            const int TYPE_2DIALOG = 2;
+            const int DIALOG_TYPE_BACK = 1;
+            const int DIALOG_TYPE_PROGRESS = 10;
+            const int DIALOG_SIZE_LARGE = 2;
             string dialogMsg = null;
-            int dialogType = TYPE_2DIALOG;
-            int eventNum = DIALOG_EVENT_NUM;
+            int dialogSize = DIALOG_SIZE_LARGE;
+            int dialogType = DIALOG_TYPE_BACK;
             if( "mode03.保存データ作成完了" == key ||
             "mode03.ＢＧＳ現在のＩＤとＰＷ" == key ) {
                 // These keys contain format placeholders, so sample values are filled in to show
@@ -801,19 +801,19 @@ public class Scene_title : MonoBehaviour {
                     "comm.DownloadCaution" == key)
             {
                 dialogMsg = TextUtil.getTargetString( key );
-                // Progress-style messages use dialog type 4 and go through step 20, which fills
-                // the bar and closes the dialog itself.
-                dialogType = TYPE_3DIALOG;
-                eventNum = DIALOG_EVENT_NUM_APLICATION_END;
+                // Progress-style messages use the progress dialog and go through step 20, which
+                // fills the bar and closes the dialog itself.
+                dialogSize = Scene_mode_base.DIALOG4P_YESNO_PROGRESS;
+                dialogType = DIALOG_TYPE_PROGRESS;
             } else {
                 dialogMsg = TextUtil.getTargetString( key );
             }
-            this.GetComponent<Scene_mode_base>().seqDialogProcess(	dialogType,//ダイアログの種類
-                                                        eventNum,//発生させるイベント番号
-                                                        -1,//チェックボックス番号
-                                                        -1,//チェックボックスに対応する選択イベント番号
+            this.GetComponent<Scene_mode_base>().seqDialogProcess(	dialogSize,//ダイアログの大きさ
+                                                        dialogType,//ダイアログの種類
+                                                        -1,//イベント番号
+                                                        -1,//シーン番号
                                                         dialogMsg);
-            if( DIALOG_EVENT_NUM_APLICATION_END == eventNum )
+            if( DIALOG_TYPE_PROGRESS == dialogType )
             {
                 debugProgress = 0f;
                 debugDSCount = 20;
