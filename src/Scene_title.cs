@@ -455,8 +455,8 @@ public class Scene_title : MonoBehaviour {
                 }
                 if(  Input.GetKey(KeyCode.Escape) ) {
                     if( !backKeyRepeat && !m_bOpenDialogAplicationEnd ) {
-                        string text1 = TextUtil.getTargetString( "title.アプリ終了" );
-                        this.GetComponent<Scene_mode_base>().seqDialogProcess((int)Scene_mode_base.Select_num.YESNO, 0, DIALOG_EVENT_NUM_APLICATION_END, Scene_mode_base.TITLE_SECENE_NUM, text1);
+                        string dialogMsg = TextUtil.getTargetString( "title.アプリ終了" );
+                        this.GetComponent<Scene_mode_base>().seqDialogProcess((int)Scene_mode_base.Select_num.YESNO, 0, DIALOG_EVENT_NUM_APLICATION_END, Scene_mode_base.TITLE_SECENE_NUM, dialogMsg);
                         backKeyRepeat = true;
                         m_bOpenDialogAplicationEnd = true;
                         // Buttons stay disabled until eventSelect receives the "no" answer for the
