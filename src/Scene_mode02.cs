@@ -101,7 +101,7 @@ public class Scene_mode02 : MonoBehaviour {
 		Scene_mode02_MouseClick mouseClick = GetComponent<Scene_mode02_MouseClick>();
 
 		// フェードインが終わったら入力を有効
-		if (3 == GetComponent<Scene_mode_base>().seqFadeIn(false)) {
+		if (Scene_mode_base.SEQ_FADE_STATE_END == GetComponent<Scene_mode_base>().seqFadeIn(false)) {
 			mouseClick.mouseClickOn = true;
 			if (startTutorialFlg) {
 				startTutorialFlg = false;
@@ -109,7 +109,7 @@ public class Scene_mode02 : MonoBehaviour {
 				mouseClick.startTutorial();
 			}
 		}
-		if (3 == GetComponent<Scene_mode_base>().seqFadeOut(false)) {
+		if (Scene_mode_base.SEQ_FADE_STATE_END == GetComponent<Scene_mode_base>().seqFadeOut(false)) {
 			mouseClick.nextFlg = true;
 		}
 		if (GetComponent<Scene_mode_base>().IsExecFadeOut()) {
