@@ -434,8 +434,7 @@ public class Scene_mode02_MouseClick : MonoBehaviour {
 			break;
 		case 2:
 			TextUtil.setDefoultParam(GameObject.Find("textGui"));
-			string s = TextUtil.getTargetString("mode02.再見");
-			GetComponent<Scene_mode_base>().seqDialogProcess(2, 2, 11, 2, s);
+			GetComponent<Scene_mode_base>().seqDialogProcess(2, 2, 11, 2, TextUtil.getTargetString("mode02.再見"));
 			backButtonFlg = false;						// trueの次にokが続くことはない
 			break;
 		case 10:										// 解説の終了ボタン
