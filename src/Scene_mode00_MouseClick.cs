@@ -365,7 +365,7 @@ public class Scene_mode00_MouseClick : MonoBehaviour {
 			switch (inputMode) {
 			
 			// 通常時の処理
-			case SCENE_MODE00_NUM:
+			case 0:
 
 				if (!mouseClickOn) {
 					return;
