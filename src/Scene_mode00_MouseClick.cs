@@ -738,13 +738,13 @@ public class Scene_mode00_MouseClick : MonoBehaviour {
 		switch (targetName)
 		{
 		case "・お店:有効":
-			modeChange (1);
+			modeChange (SCENE_MODE01_NUM);
 			break;
 		case "・図鑑:有効":
-			modeChange (2);
+			modeChange (SCENE_MODE02_NUM);
 			break;
 		case "・解説:有効":
-			modeChange (3);
+			modeChange (SCENE_MODE03_NUM);
 			break;
 		case "・フード_1:有効":
 		case "・フード_1:選択":
@@ -1044,24 +1044,24 @@ public class Scene_mode00_MouseClick : MonoBehaviour {
 		switch (num)
 		{
 		// choice nolmal
-		case 0:
+		case SCENE_MODE00_NUM:
 			m_change.onSaibaiSpriteChange();
 			nextSceneName = "Scene_mode00S";
 			break;
 			
 			// choice storm
-		case 1:
+		case SCENE_MODE01_NUM:
 			m_change.onOmiseSpriteChange();
 			nextSceneName = "Scene_mode01S";
 			break;
 		
 			// chouce zukan
-		case 2:
+		case SCENE_MODE02_NUM:
 			m_change.onZukanSpriteChange();
 			nextSceneName = "Scene_mode02S";
 			break;
 
-		case 3:
+		case SCENE_MODE03_NUM:
 			m_change.onKaisetuSpriteChange();
 			nextSceneName = "Scene_mode03S";
 			break;
