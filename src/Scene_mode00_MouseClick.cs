@@ -388,8 +388,8 @@ public class Scene_mode00_MouseClick : MonoBehaviour {
 				if (inputflag == true) {
 					drugflag = true;
 
-					Ray inputVal = Camera.main.ScreenPointToRay (Input.mousePosition);
-					if (Physics.Raycast (inputVal, out hit, rayRange)) {
+					Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
+					if (Physics.Raycast (ray, out hit, rayRange)) {
 						targetMatch (hit);
 					}
 
@@ -398,8 +398,8 @@ public class Scene_mode00_MouseClick : MonoBehaviour {
 				// Per frame, the press test runs after the drag test, so on the press frame
 				// targetMatch runs once; inputflag is set only after this test.
 				if (Input.GetMouseButtonDown (0)  && !inputflag) {
-					Ray inputVal = Camera.main.ScreenPointToRay (Input.mousePosition);
-					if (Physics.Raycast (inputVal, out hit, rayRange)) {
+					Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
+					if (Physics.Raycast (ray, out hit, rayRange)) {
 						targetMatch (hit);
 						targetMatchUP(hit);
 					}
@@ -540,13 +540,13 @@ public class Scene_mode00_MouseClick : MonoBehaviour {
 				// notice; both use the same close handling.
 				case 0: // 決定ボタン
 					// 病気になった場合のOUT
-					string display2;
+					string dialogText;
 					if(newDictDialog){
-						display2 = TextUtil.getTargetString("mode02.解放");
+						dialogText = TextUtil.getTargetString("mode02.解放");
 					}else{
-						display2 = TextUtil.getTargetString("mode00.病気");
+						dialogText = TextUtil.getTargetString("mode00.病気");
 					}
-					GetComponent<Scene_mode_base> ().seqDialogProcess(2,2,-1,-1,display2);
+					GetComponent<Scene_mode_base> ().seqDialogProcess(2,2,-1,-1,dialogText);
 
 					// 範囲特定を狭くする
 					rayRange = 70;
@@ -718,9 +718,9 @@ public class Scene_mode00_MouseClick : MonoBehaviour {
 				selectMouseEvent (value);
 			}
 		}
-		foreach (string value1 in mouseTargetFeed) {
-			if (hit.collider.gameObject.name.Equals (value1)) {
-				selectMouseEvent (value1);
+		foreach (string value in mouseTargetFeed) {
+			if (hit.collider.gameObject.name.Equals (value)) {
+				selectMouseEvent (value);
 			}
 		}
 	}
