@@ -602,8 +602,7 @@ public class Scene_mode00_MouseClick : MonoBehaviour {
 							s += "_re";
 						}
 
-						string text = TextUtil.getTargetString (s);
-						GetComponent<Scene_mode_base> ().seqDialogProcess (2, 0, -1, -1, text);
+						GetComponent<Scene_mode_base> ().seqDialogProcess (2, 0, -1, -1, TextUtil.getTargetString (s));
 						backButtonFlg = true;
 						feedDialogFlg = true;
 						rayRange = 70;
