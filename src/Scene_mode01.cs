@@ -526,12 +526,12 @@ public class Scene_mode01 : MonoBehaviour
 
         // fadeInMode starts at -1 and becomes 0 when the fade-in reports state 3. That starts the
         // top-menu motion below.
-        if (gameObject.GetComponent<Scene_mode_base>().seqFadeIn(false) == 3)
+        if (gameObject.GetComponent<Scene_mode_base>().seqFadeIn(false) == Scene_mode_base.SEQ_FADE_STATE_END)
         {
             fadeInMode++;
         }
 
-        if (gameObject.GetComponent<Scene_mode_base>().seqFadeOut(false) == 3)
+        if (gameObject.GetComponent<Scene_mode_base>().seqFadeOut(false) == Scene_mode_base.SEQ_FADE_STATE_END)
         {
             gameObject.GetComponent<Scene_mode01_MouseClick>().nextFlg = true;
         }
@@ -1433,7 +1433,7 @@ public class Scene_mode01 : MonoBehaviour
 
 							// ダウンロード中の通知
 							string text = "\n" + TextUtil.getTargetString("comm.NowDownloading") + "\n\n\n" + TextUtil.getTargetString("comm.DownloadCaution");
-							gameObject.GetComponent<Scene_mode_base>().seqDialogProcess(4, 10, -1, -1, text, 0);
+							gameObject.GetComponent<Scene_mode_base>().seqDialogProcess(Scene_mode_base.DIALOG4P_YESNO_PROGRESS, 10, -1, -1, text, 0);
 						} else
 						{
 							mes = TextUtil.getTargetString( "mode01.Np不足" );
@@ -1547,7 +1547,7 @@ public class Scene_mode01 : MonoBehaviour
 						
 						// ダウンロード中の通知
 						string text = "\n" + TextUtil.getTargetString("comm.NowDownloading") + "\n\n\n" + TextUtil.getTargetString("comm.DownloadCaution");
-						gameObject.GetComponent<Scene_mode_base>().seqDialogProcess(4, 10, -1, -1, text, 0);
+						gameObject.GetComponent<Scene_mode_base>().seqDialogProcess(Scene_mode_base.DIALOG4P_YESNO_PROGRESS, 10, -1, -1, text, 0);
 		            } else
 		            {
 						wpPrev = 31;
