@@ -266,8 +266,7 @@ public class Scene_mode01 : MonoBehaviour
 		TextAsset tex_now = ( TextAsset )Resources.Load( "common_number",  typeof( TextAsset ) );
 		oInitParam2.animData    = new RaAnimData();
 		oInitParam2.animData.initializeFromJson( tex_now.text, 2.0f );
-		Texture texture2    = ( Texture )Resources.Load( LocalizeUtil.localizeApp( "common/common" ),  typeof( Texture ) );
-		oInitParam2.texture = texture2;
+		oInitParam2.texture = ( Texture )Resources.Load( LocalizeUtil.localizeApp( "common/common" ),  typeof( Texture ) );
 		List<PMNumberManager.InitParam> oInitParamList = new List<PMNumberManager.InitParam>();
 		oInitParamList.Add( oInitParam2 );
 		PMNumberManager.initialize( -200.0f, oInitParamList );
