@@ -260,15 +260,15 @@ public class Scene_mode01 : MonoBehaviour
         SoundUtil.createComponentAudioSource();
 
 		// 経過ナンバー初期化
-		PMNumberManager.InitParam oInitParam2 = new PMNumberManager.InitParam();
-		oInitParam2.name    = "REP_01";
-		oInitParam2.shader  = ( Shader )Resources.Load( "Shader/RaTransVerCol",  typeof( Shader ) );
+		PMNumberManager.InitParam oInitParam = new PMNumberManager.InitParam();
+		oInitParam.name    = "REP_01";
+		oInitParam.shader  = ( Shader )Resources.Load( "Shader/RaTransVerCol",  typeof( Shader ) );
 		TextAsset tex_now = ( TextAsset )Resources.Load( "common_number",  typeof( TextAsset ) );
-		oInitParam2.animData    = new RaAnimData();
-		oInitParam2.animData.initializeFromJson( tex_now.text, 2.0f );
-		oInitParam2.texture = ( Texture )Resources.Load( LocalizeUtil.localizeApp( "common/common" ),  typeof( Texture ) );
+		oInitParam.animData    = new RaAnimData();
+		oInitParam.animData.initializeFromJson( tex_now.text, 2.0f );
+		oInitParam.texture = ( Texture )Resources.Load( LocalizeUtil.localizeApp( "common/common" ),  typeof( Texture ) );
 		List<PMNumberManager.InitParam> oInitParamList = new List<PMNumberManager.InitParam>();
-		oInitParamList.Add( oInitParam2 );
+		oInitParamList.Add( oInitParam );
 		PMNumberManager.initialize( -200.0f, oInitParamList );
 
 		// ページ数ナンバー初期化
