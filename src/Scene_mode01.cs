@@ -1105,8 +1105,8 @@ public class Scene_mode01 : MonoBehaviour
         }
 
         int index = itemIndex + 1;
-        // The "d2" format pads the number to two digits, so index 9 becomes "10" and index 0
-        // becomes "01".
+        // The "d2" format pads the number to two digits, so itemIndex 9 becomes "10" and itemIndex
+        // 0 becomes "01".
         CreateGameObject.changeTextur( itemFrame, "mode01/icons/" + wordPart + index.ToString( "d2" ),  true );
         CreateGameObject.changeSizeUV( itemFrame, 0.0f, 0.0f, 0.75f, 0.875f );
     }
