@@ -418,15 +418,15 @@ public class Scene_mode01_MouseClick : MonoBehaviour
         {
             case "・図鑑:有効":
                 //モード遷移
-                this.modeChange(2);
+                this.modeChange(SCENE_MODE02_NUM);
                 break;
             case "・栽培:有効":
                 //モード遷移
-                this.modeChange(0);
+                this.modeChange(SCENE_MODE00_NUM);
                 break;
             case "・解説:有効":
                 //モード遷移
-                this.modeChange(3);
+                this.modeChange(SCENE_MODE03_NUM);
                 break;
             case "・原木:有効":
                 this.onMainMenuClick(0);
