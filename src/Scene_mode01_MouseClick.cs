@@ -625,7 +625,7 @@ public class Scene_mode01_MouseClick : MonoBehaviour
             return -1;
         }
 
-        int season = (int)(ind / 4);
+        int season = ind / 4;
 
         return season;
     }
