@@ -1331,9 +1331,7 @@ public class Scene_mode01_MouseClick : MonoBehaviour
         {
             wallId = wallId - 170 + 40;
         }
-        StructWallData obj = new StructWallData(wallId + 1);
-
-        return obj;
+        return new StructWallData(wallId + 1);
     }
 
     /// <summary>
