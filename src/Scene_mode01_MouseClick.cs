@@ -488,8 +488,8 @@ public class Scene_mode01_MouseClick : MonoBehaviour
         // start it again.
         removeColliderTarget(mouseTargetMainMenu);
 
-        GameObject ojj = null;
-        GameObject obj = null;
+        GameObject standsButton = null;
+        GameObject selectedButton = null;
 
         SceneWorkUtil sUtil = new SceneWorkUtil();
         MotionModel timer = sUtil.searchMotionItems(this.motionItems, "トップメニュー登場");
@@ -508,10 +508,10 @@ public class Scene_mode01_MouseClick : MonoBehaviour
 
                 GetComponent<Scene_mode01>().changeBoardTextur(typeValue);
 
-                ojj = GameObject.Find("・原木:有効");
-                obj = GameObject.Find("・原木:選択");
-                obj.GetComponent<Renderer>().enabled = true;
-                ojj.GetComponent<Renderer>().enabled = false;
+                standsButton = GameObject.Find("・原木:有効");
+                selectedButton = GameObject.Find("・原木:選択");
+                selectedButton.GetComponent<Renderer>().enabled = true;
+                standsButton.GetComponent<Renderer>().enabled = false;
 
                 break;
             case 1:
@@ -522,10 +522,10 @@ public class Scene_mode01_MouseClick : MonoBehaviour
 
                 GetComponent<Scene_mode01>().changeBoardTextur(typeValue);
 
-                ojj = GameObject.Find("・加湿器:有効");
-                obj = GameObject.Find("・加湿器:選択");
-                obj.GetComponent<Renderer>().enabled = true;
-                ojj.GetComponent<Renderer>().enabled = false;
+                standsButton = GameObject.Find("・加湿器:有効");
+                selectedButton = GameObject.Find("・加湿器:選択");
+                selectedButton.GetComponent<Renderer>().enabled = true;
+                standsButton.GetComponent<Renderer>().enabled = false;
                 break;
             case 2:
                 size = 36;
@@ -533,10 +533,10 @@ public class Scene_mode01_MouseClick : MonoBehaviour
 
                 GetComponent<Scene_mode01>().changeBoardTextur(typeValue);
 
-                ojj = GameObject.Find("・保温器:有効");
-                obj = GameObject.Find("・保温器:選択");
-                obj.GetComponent<Renderer>().enabled = true;
-                ojj.GetComponent<Renderer>().enabled = false;
+                standsButton = GameObject.Find("・保温器:有効");
+                selectedButton = GameObject.Find("・保温器:選択");
+                selectedButton.GetComponent<Renderer>().enabled = true;
+                standsButton.GetComponent<Renderer>().enabled = false;
                 break;
             case 3:
                 size = 36;
@@ -545,10 +545,10 @@ public class Scene_mode01_MouseClick : MonoBehaviour
                 GetComponent<Scene_mode01>().changeBoardTextur(typeValue);
 
 
-                ojj = GameObject.Find("・照明器:有効");
-                obj = GameObject.Find("・照明器:選択");
-                obj.GetComponent<Renderer>().enabled = true;
-                ojj.GetComponent<Renderer>().enabled = false;
+                standsButton = GameObject.Find("・照明器:有効");
+                selectedButton = GameObject.Find("・照明器:選択");
+                selectedButton.GetComponent<Renderer>().enabled = true;
+                standsButton.GetComponent<Renderer>().enabled = false;
                 break;
 
             case 4:
@@ -557,10 +557,10 @@ public class Scene_mode01_MouseClick : MonoBehaviour
                 GetComponent<Scene_mode01>().setSubMenuParam(4, 160, size, 0, 1);
                 GetComponent<Scene_mode01>().changeBoardTextur(typeValue);
 
-                ojj = GameObject.Find("・消耗品:有効");
-                obj = GameObject.Find("・消耗品:選択");
-                obj.GetComponent<Renderer>().enabled = true;
-                ojj.GetComponent<Renderer>().enabled = false;
+                standsButton = GameObject.Find("・消耗品:有効");
+                selectedButton = GameObject.Find("・消耗品:選択");
+                selectedButton.GetComponent<Renderer>().enabled = true;
+                standsButton.GetComponent<Renderer>().enabled = false;
                 break;
 
             default:
