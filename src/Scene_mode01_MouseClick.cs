@@ -630,13 +630,13 @@ public class Scene_mode01_MouseClick : MonoBehaviour
         return season;
     }
 
-    private void onItemDisplayClick(int typeValue) {
+    private void onItemDisplayClick(int slot) {
         this.itemTop = GetComponent<Scene_mode01>().itemTop;
         this.pageNum = GetComponent<Scene_mode01>().pageNum;
         
         // Flat table index of the tapped slot: four slots per page, so itemTop 40, page 2, slot 1
         // gives 40 + 8 + 1 = 49.
-        this.itemIndex = this.itemTop + this.pageNum * 4 + typeValue;
+        this.itemIndex = this.itemTop + this.pageNum * 4 + slot;
         this.wpItemIndex = itemIndex;
         GameDataTable.tagItemData_ gd;
 
@@ -661,7 +661,7 @@ public class Scene_mode01_MouseClick : MonoBehaviour
             // -1 marks that no wallpaper is selected; getSaveWallpaoer and saveBuyWallPaper index
             // the table with wpItemIndex, so they are only valid after a wallpaper tap.
             this.wpItemIndex = -1;
-            gd = GameDataTable.itemTable_[this.itemTop + this.pageNum * 4 + typeValue];
+            gd = GameDataTable.itemTable_[this.itemTop + this.pageNum * 4 + slot];
         }
 
         // itemIndexInType is the position inside its type's block of forty; each type starts at
