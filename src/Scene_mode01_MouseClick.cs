@@ -1274,8 +1274,8 @@ public class Scene_mode01_MouseClick : MonoBehaviour
             GameObject obj = GameObject.Find(target);
             obj.AddComponent<BoxCollider>();
 
-            BoxCollider bc1 = obj.GetComponent<BoxCollider>();
-            bc1.size = size;
+            BoxCollider boxCollider = obj.GetComponent<BoxCollider>();
+            boxCollider.size = size;
         }
     }
 
