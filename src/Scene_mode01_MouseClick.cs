@@ -638,7 +638,7 @@ public class Scene_mode01_MouseClick : MonoBehaviour
         // gives 40 + 8 + 1 = 49.
         this.itemIndex = this.itemTop + this.pageNum * 4 + slot;
         this.wpItemIndex = itemIndex;
-        GameDataTable.tagItemData_ gd;
+        GameDataTable.tagItemData_ itemData;
 
         // itemTop 0 is the wallpaper list; its first 40 entries map one to one, and later ones
         // continue at table index 170, so list index 43 reads table entry 173.
@@ -654,14 +654,14 @@ public class Scene_mode01_MouseClick : MonoBehaviour
                 return;
             }
             
-            gd = GameDataTable.itemTable_[this.wpItemIndex];
+            itemData = GameDataTable.itemTable_[this.wpItemIndex];
 
 
         } else {
             // -1 marks that no wallpaper is selected; getSaveWallpaoer and saveBuyWallPaper index
             // the table with wpItemIndex, so they are only valid after a wallpaper tap.
             this.wpItemIndex = -1;
-            gd = GameDataTable.itemTable_[this.itemTop + this.pageNum * 4 + slot];
+            itemData = GameDataTable.itemTable_[this.itemTop + this.pageNum * 4 + slot];
         }
 
         // itemIndexInType is the position inside its type's block of forty; each type starts at
@@ -671,33 +671,33 @@ public class Scene_mode01_MouseClick : MonoBehaviour
         this.itemIndexInType = -1;
         switch (this.itemType_) {
             case 1:
-                this.itemIndexInType = gd.itemIndex - 40;
+                this.itemIndexInType = itemData.itemIndex - 40;
                 break;
             case 2:
-                this.itemIndexInType = gd.itemIndex - 80;
+                this.itemIndexInType = itemData.itemIndex - 80;
                 break;
             case 3:
-                this.itemIndexInType = gd.itemIndex - 120;
+                this.itemIndexInType = itemData.itemIndex - 120;
                 break;
             case 4:
-                this.itemIndexInType = gd.itemIndex - 160;
+                this.itemIndexInType = itemData.itemIndex - 160;
                 break;
         }
         // Season comes from the same offset divided by four, so each season holds four grades;
         // humidifier item 49 is offset 9, season 2.
-        this.itemSeason = this.getSeasonItem(gd, this.itemType_);
+        this.itemSeason = this.getSeasonItem(itemData, this.itemType_);
         // The money array always has four entries, one per season currency, and is kept for the
         // later hasMoneySeason and subMoneySeason calls in eventSelect.
         if(this.itemType_ == 4) {
-            this.workMoney_[0] = gd.price[0];
-            this.workMoney_[1] = gd.price[1];
-            this.workMoney_[2] = gd.price[2];
-            this.workMoney_[3] = gd.price[3];
+            this.workMoney_[0] = itemData.price[0];
+            this.workMoney_[1] = itemData.price[1];
+            this.workMoney_[2] = itemData.price[2];
+            this.workMoney_[3] = itemData.price[3];
         } else {
-            this.workMoney_[0] = gd.price[0];
-            this.workMoney_[1] = gd.price[1];
-            this.workMoney_[2] = gd.price[2];
-            this.workMoney_[3] = gd.price[3];
+            this.workMoney_[0] = itemData.price[0];
+            this.workMoney_[1] = itemData.price[1];
+            this.workMoney_[2] = itemData.price[2];
+            this.workMoney_[3] = itemData.price[3];
         }
         
         switch (this.itemTop)
