@@ -203,10 +203,6 @@ public class Scene_mode00_MouseClick : MonoBehaviour {
 				80
 		};
 
-		/// <summary>ディクショナリ
-		/// </summary>
-		static Dictionary<string, int> bi;
-
 		/// <summary>スタート
 		/// </summary>
 		void Start(){
