@@ -2,8 +2,6 @@ using UnityEngine;
 
 using System;
 
-using System.Collections.Generic;
-
 /// <summary>
 /// 画像ファイルを読み込んでmaterialを生成する
 /// </summary>
