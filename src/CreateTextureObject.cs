@@ -187,11 +187,11 @@ public class CreateTextureObject
 		filter.mesh.uv = uvs;
 		if(visibleFlg)
 		{
-			Color newColor = new Color(1f , 1f , 1f , 1f);
+			Color newColor = new Color(1 , 1 , 1 , 1);
 			newMat.color = newColor;
 		}else
 		{
-			Color newColor = new Color(1f , 1f , 1f , 0.0f);
+			Color newColor = new Color(1 , 1 , 1 , 0.0f);
 			newMat.color = newColor;
 		}
 		
