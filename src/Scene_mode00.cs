@@ -245,8 +245,7 @@ public class Scene_mode00 : MonoBehaviour
 		TextAsset numberJsonAsset = (TextAsset)Resources.Load("common_number", typeof(TextAsset));
 		body.animData = new RaAnimData();
 		body.animData.initializeFromJson(numberJsonAsset.text, 2f);
-		Texture numberTexture = (Texture)Resources.Load(LocalizeUtil.localizeApp("common/common"), typeof(Texture));
-		body.texture = numberTexture;
+		body.texture = (Texture)Resources.Load(LocalizeUtil.localizeApp("common/common"), typeof(Texture));
 		managerParamList.Add(body);
 		PMNumberManager.initialize(-50f, managerParamList);
 
